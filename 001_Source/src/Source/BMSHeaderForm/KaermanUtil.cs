@@ -1,0 +1,6 @@
+namespace selrovo.cn.BMSPro {
+    public class KaermanUtil
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace selrovo.cn.BMSPro
+{
+    public class FormLoading
+    {
+        public FormLoading()
+        {
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using lanvoTra.Node.Group;
+using lanvoTra.Node.Server;
+using lanvoTra.Node.Variable;
+
+namespace lanvoTra
+{
+    /// <summary>
+    /// 读取Modbus从站配置文件
+    /// </summary>
+    public class ModbusTCPServerCFG
+    {
+        /// <summary>
+        /// 加载modbus配置文件
+        /// </summary>
+        /// <param name="xml">配置文件</param>
+        /// <returns></returns>
+        public static List<NodeModbusTCPServer> LoadXmlFile(string xml)
+        {
+            //新建channel列表
+            List<NodeModbusTCPServer> dataNodeList = new List<NodeModbusTCPServer>();
+            try
+            {
+                //打开Xml配置文件
+                XmlDocument xmlDoc = new XmlDocument();
+                //加载Xml配置文件
+                xmlDoc.Load(xml);
+                //获取根节点
+                XmlNode xmlRootNode = xmlDoc.SelectSingleNode(@"ChannelList");
+                //获取根节点的子节点列表
+                XmlNodeList xmlRootList = xmlRootNode.ChildNodes;
+
+                foreach (XmlNode xmlNode in xmlRootList)
+                {
+                    XmlElement itemNode = xmlNode as XmlElement;
+                    XmlNodeList channelNodeList = itemNode.ChildNodes;//通道列表
+                    XmlNodeList deviceNodeList = itemNode.ChildNodes;//设备列表
+                    foreach (XmlNode channelNode in channelNodeList)
+                    {
+                        //如果节点通道
+                        if (channelNode.Name == "Channel")
+                        {
+                            //节点类型
+                            string channelDriver = XMLCFG.XMLAttributeGetValue(channelNode, "Driver");
+                            //如果是Modbus服务器
+                            if (channelDriver == 10000.ToString())
+                            {
+                                //新建modbusServer对象
+                                NodeModbusTCPServer dataNode = new NodeModbusTCPServer()
+                                {
+                                    //设备名称
+                                    Name = XMLCFG.XMLAttributeGetValue(channelNode, "Name"),
+                                    //设备描述
+                                    Description = XMLCFG.XMLAttributeGetValue(channelNode, "Description"),
+                                    //设备Ip地址
+                                    ServerURL = XMLCFG.XMLAttributeGetValue(channelNode, "ServerURL"),
+                                    //设备Ip端口
+                                    Port = int.Parse(XMLCFG.XMLAttributeGetValue(channelNode, "Port")),
+                                    //设备启用使能
+                                    IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(channelNode, "IsActive")),
+                                };
+                                deviceNodeList = channelNode.ChildNodes;
+                                foreach (XmlNode deviceNode in deviceNodeList)
+                                {
+                                    //新建数据组
+                                    ModbusTCPServerGroup dataDeynodeGroup = new ModbusTCPServerGroup()
+                                    {
+                                        Name = XMLCFG.XMLAttributeGetValue(deviceNode, "Name"),
+                                        StoreArea = XMLCFG.XMLAttributeGetValue(deviceNode, "StoreArea"),
+                                        Start = XMLCFG.XMLAttributeGetValue(deviceNode, "Start"),
+                                        Length = int.Parse(XMLCFG.XMLAttributeGetValue(deviceNode, "Length")),
+                                    };
+                                    foreach (XmlNode varNode in deviceNode)
+                                    {
+                                        //新建数据节点
+                                        ModbusTCPServerVariable dataDeyVariable = new ModbusTCPServerVariable()
+                                        {
+                                            Name = XMLCFG.XMLAttributeGetValue(varNode, "Name"),
+                                            VarType = XMLCFG.XMLAttributeGetValue(varNode, "VarType"),
+                                            VarAddress = XMLCFG.XMLAttributeGetValue(varNode, "VarAddress"),
+                                            Scale = XMLCFG.XMLAttributeGetValue(varNode, "Scale")
+                                        };
+                                        dataDeynodeGroup.varList.Add(dataDeyVariable);
+                                    }
+                                    dataNode.ServerGroupList.Add(dataDeynodeGroup);
+                                }
+                                dataNodeList.Add(dataNode);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                //抛出错误异常
+                throw ex;
+            }
+            return dataNodeList;
+        }
+
+    }
+}

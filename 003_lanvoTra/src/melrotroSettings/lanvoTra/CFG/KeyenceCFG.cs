@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using lanvoTra.Node.Device;
+using lanvoTra.Node.Group;
+using lanvoTra.Node.Variable;
+
+namespace lanvoTra
+{
+    /// <summary>
+    /// 对Keyence设备的配置文件解析
+    /// </summary>
+    public class KeyenceCFG
+    {
+        /// <summary>
+        /// 解析Keyence配置文件
+        /// </summary>
+        /// <param name="xml">Keyence配置文件路径</param>
+        public static List<NodeKeyence> LoadXmlFile(string xml)
+        {
+            List<NodeKeyence> Plclist = new List<NodeKeyence>();
+            try
+            {
+                System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
+                xDoc.Load(xml);
+
+                System.Xml.XmlNode xNode;
+                System.Xml.XmlElement xElem1;
+
+                xNode = xDoc.SelectSingleNode("Root");
+                System.Xml.XmlNodeList xNodeList = xNode.ChildNodes;
+                foreach (System.Xml.XmlNode node in xNodeList)
+                {
+                    xElem1 = node as System.Xml.XmlElement;
+                    System.Xml.XmlNodeList nodePlclist = xElem1.ChildNodes;
+                    System.Xml.XmlNodeList deviceNodelist = xElem1.ChildNodes;
+                    // 进入Plclist
+                    foreach (System.Xml.XmlNode nodePlc in nodePlclist)
+                    {
+                        // 判断采集类型
+                        if (nodePlc.Name == "Group")
+                        {
+                            string programType = XMLCFG.XMLAttributeGetValue(nodePlc, "PlcProtocol");
+
+                            if (programType == ((int)ProtocolEnum.KeyencePLC).ToString())
+                            {
+                                NodeKeyence plc = new NodeKeyence()
+                                {
+                                    Name = XMLCFG.XMLAttributeGetValue(nodePlc, "Name"),
+                                    Description = XMLCFG.XMLAttributeGetValue(nodePlc, "Description"),
+                                    IpAddress = XMLCFG.XMLAttributeGetValue(nodePlc, "IpAddress"),
+                                    Port = System.Int32.Parse(XMLCFG.XMLAttributeGetValue(nodePlc, "Port")),
+                                    PlcType = (KeyenceProtocol)System.Enum.Parse(typeof(KeyenceProtocol), XMLCFG.XMLAttributeGetValue(nodePlc, "PlcType"), true),
+                                    IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(nodePlc, "IsActive")),
+                                    ConnectTimeOut = System.Int32.Parse(XMLCFG.XMLAttributeGetValue(nodePlc, "ConnectTimeOut")),
+                                    ReConnectTime = System.Int32.Parse(XMLCFG.XMLAttributeGetValue(nodePlc, "ReConnectTime")),
+                                    MaxErrorTimes = System.Int32.Parse(XMLCFG.XMLAttributeGetValue(nodePlc, "MaxErrorTimes")),
+                                };
+
+                                // 进入DeviceGroup
+                                deviceNodelist = nodePlc.ChildNodes;
+                                foreach (System.Xml.XmlNode nodeGroup in deviceNodelist)
+                                {
+                                    KeyenceDeviceGroup group = new KeyenceDeviceGroup()
+                                    {
+                                        IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeGroup, "IsActive")),
+                                        Name = XMLCFG.XMLAttributeGetValue(nodeGroup, "Name"),
+                                        Description = XMLCFG.XMLAttributeGetValue(nodeGroup, "Description"),
+                                        StoreArea = (KeyenceStoreArea)System.Enum.Parse(typeof(KeyenceStoreArea), XMLCFG.XMLAttributeGetValue(nodeGroup, "StoreArea"), true),
+                                        Start = XMLCFG.XMLAttributeGetValue(nodeGroup, "Start"),
+                                        Length = System.Int32.Parse(XMLCFG.XMLAttributeGetValue(nodeGroup, "length")),
+                                    };
+
+                                    foreach (System.Xml.XmlNode nodeVariable in nodeGroup)
+                                    {
+                                        KeyenceVariable var = new KeyenceVariable()
+                                        {
+                                            Name = XMLCFG.XMLAttributeGetValue(nodeVariable, "Name"),
+                                            Description = XMLCFG.XMLAttributeGetValue(nodeVariable, "Description"),
+                                            VarAddress = XMLCFG.XMLAttributeGetValue(nodeVariable, "VarAddress"),
+                                            VarType = (pelroNex.Common.DataType)System.Enum.Parse(typeof(pelroNex.Common.DataType), XMLCFG.XMLAttributeGetValue(nodeVariable, "VarType"), true),
+                                            Start = XMLCFG.XMLAttributeGetValue(nodeVariable, "Start"),
+                                            Scale = XMLCFG.XMLAttributeGetValue(nodeVariable, "Scale"),
+                                            Offset = XMLCFG.XMLAttributeGetValue(nodeVariable, "Offset"),
+                                            AccessProperty = (lanvoTra.Node.ReadWrite)System.Enum.Parse(typeof(lanvoTra.Node.ReadWrite), XMLCFG.XMLAttributeGetValue(nodeVariable, "AccessProperty"), true),
+                                            FullName = String.Join(".", plc.Name, XMLCFG.XMLAttributeGetValue(nodeVariable, "Name"))
+
+                                        };
+
+                                        AlarmEnitity p = new AlarmEnitity()
+                                        {
+                                            AlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "AlarmEnable")),
+                                            ArchiveEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "ArchiveEnable")),
+                                            SetLimitEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "SetLimitEnable")),
+                                        };
+                                        if (p.AlarmEnable)
+                                        {
+                                            p.AlarmType = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "AlarmType"));
+                                            p.DiscreteAlarmType = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "DiscreteAlarmType"));
+                                            p.DiscreteAlarmPriority = int.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "DiscreteAlarmPriority"));
+                                            p.DiscreteAlarmNote = XMLCFG.XMLAttributeGetValue(nodeVariable, "DiscreteAlarmNote");
+                                            p.LoLoAlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "LoLoAlarmEnable"));
+                                            p.LoLoAlarmValue = float.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "LoLoAlarmValue"));
+                                            p.LoLoAlarmPriority = int.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "LoLoAlarmPriority"));
+                                            p.LoLoAlarmNote = XMLCFG.XMLAttributeGetValue(nodeVariable, "LoLoAlarmNote");
+                                            p.LowAlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "LowAlarmEnable"));
+                                            p.LowAlarmValue = float.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "LowAlarmValue"));
+                                            p.LowAlarmPriority = int.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "LowAlarmPriority"));
+                                            p.LowAlarmNote = XMLCFG.XMLAttributeGetValue(nodeVariable, "LowAlarmNote");
+                                            p.HighAlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "HighAlarmEnable"));
+                                            p.HighAlarmValue = float.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "HighAlarmValue"));
+                                            p.HighAlarmPriority = int.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "HighAlarmPriority"));
+                                            p.HighAlarmNote = XMLCFG.XMLAttributeGetValue(nodeVariable, "HighAlarmNote");
+                                            p.HiHiAlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "HiHiAlarmEnable"));
+                                            p.HiHiAlarmValue = float.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "HiHiAlarmValue"));
+                                            p.HiHiAlarmPriority = int.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "HiHiAlarmPriority"));
+                                            p.HiHiAlarmNote = XMLCFG.XMLAttributeGetValue(nodeVariable, "HiHiAlarmNote");
+                                        }
+                                        if (p.ArchiveEnable)
+                                        {
+                                            p.ArchivePeriod = int.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "ArchivePeriod"));
+                                        }
+                                        if (p.SetLimitEnable)
+                                        {
+                                            p.SetLimitMax = float.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "SetLimitMax"));
+                                            p.SetLimitMin = float.Parse(XMLCFG.XMLAttributeGetValue(nodeVariable, "SetLimitMin"));
+                                        }
+                                        //添加到组变量里
+                                        var.Alarm = p;
+                                        group.varList.Add(var);
+                                    }
+                                    plc.DeviceGroupList.Add(group);
+                                }
+                                Plclist.Add(plc);
+                            }
+
+                        }
+                    }
+
+                }
+            }
+            catch (System.Exception ex)
+            {
+
+                throw ex;
+            }
+            return Plclist;
+        }
+    }
+}

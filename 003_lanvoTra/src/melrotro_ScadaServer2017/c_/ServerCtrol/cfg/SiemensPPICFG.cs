@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Xml;
+using pelroNex.Common;
+using System.IO.Ports;
+using lanvoTra.Node.Device;
+
+namespace lanvoTra
+{
+    public class SiemensPPICFG
+    {
+        /// <summary>
+        /// 加载XML文件
+        /// </summary>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<NodeSiemensPPI> LoadXmlFile(string xml)
+        {
+            List<NodeSiemensPPI> nodeList = new List<NodeSiemensPPI>();
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.XmlResolver = null;
+                doc.Load(xml);
+                XmlNode root = doc.SelectSingleNode("MainNode");
+                XmlNodeList children = root.ChildNodes;
+                foreach (XmlNode node in children)
+                {
+                    XmlElement elem = node as XmlElement;
+                    XmlNodeList Elemchildren = elem.ChildNodes;
+                    XmlNodeList Elemchildren2 = elem.ChildNodes;
+                    foreach (XmlNode tNode in Elemchildren)
+                    {
+                        if (tNode.Name == "NodeRead")
+                        {
+                            string devType = (XMLCFG.XMLAttributeGetValue(tNode, "DevType"));
+                            if (devType == 90.ToString())
+                            {
+                                NodeSiemensPPI tempdev = new NodeSiemensPPI
+                                {
+                                    Name = XMLCFG.XMLAttributeGetValue(tNode, "Name"),
+                                    Description = XMLCFG.XMLAttributeGetValue(tNode, "Des"),
+                                    PortNum = XMLCFG.XMLAttributeGetValue(tNode, "SerialPort"),
+                                    Paud = int.Parse(XMLCFG.XMLAttributeGetValue(tNode, "Paud")),
+                                    Parity = (Parity)Enum.Parse(typeof(Parity), XMLCFG.XMLAttributeGetValue(tNode, "PRT"), true),
+                                    DataBits = XMLCFG.XMLAttributeGetValue(tNode, "DataBits"),
+                                    StopBits = (StopBits)Enum.Parse(typeof(StopBits), XMLCFG.XMLAttributeGetValue(tNode, "StopBits"), true),
+                                    IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(tNode, "IsActive")),
+                                    SleepTime = int.Parse(XMLCFG.XMLAttributeGetValue(tNode, "SleepTime")),
+                                    Station = Byte.Parse(XMLCFG.XMLAttributeGetValue(tNode, "Station")),
+                                    ConnectTimeOut = int.Parse(XMLCFG.XMLAttributeGetValue(tNode, "ConnectTimeOut")),
+                                    ReConnectTime = int.Parse(XMLCFG.XMLAttributeGetValue(tNode, "ReConnectTime")),
+                                    MaxErrorTimes = int.Parse(XMLCFG.XMLAttributeGetValue(tNode, "MaxErrorTimes")),
+                                };
+                                Elemchildren2 = tNode.ChildNodes;
+                                foreach (XmlNode dNode in Elemchildren2)
+                                {
+                                    Node.Group.SiemensPPIDeviceGroup tempdg = new Node.Group.SiemensPPIDeviceGroup
+                                    {
+                                        IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(dNode, "IsActive")),
+                                        Name = XMLCFG.XMLAttributeGetValue(dNode, "Name"),
+                                        Description = XMLCFG.XMLAttributeGetValue(dNode, "Des"),
+                                        StoreArea = (SiemensPPIStoreArea)Enum.Parse(typeof(SiemensPPIStoreArea), XMLCFG.XMLAttributeGetValue(dNode, "StoreArea"), true),
+                                        Start = int.Parse(XMLCFG.XMLAttributeGetValue(dNode, "Start")),
+                                        Length = int.Parse(XMLCFG.XMLAttributeGetValue(dNode, "Length")),
+                                    };
+                                    foreach (XmlNode variable in dNode)
+                                    {
+                                        Node.Variable.SiemensPPIVariable varItem = new Node.Variable.SiemensPPIVariable
+                                        {
+                                            Name = XMLCFG.XMLAttributeGetValue(variable, "Name"),
+                                            Description = XMLCFG.XMLAttributeGetValue(variable, "Des"),
+                                            VarAddress = XMLCFG.XMLAttributeGetValue(variable, "VarAddress"),
+                                            VarType = (DataType)Enum.Parse(typeof(DataType), XMLCFG.XMLAttributeGetValue(variable, "DataType"), true),
+                                            Start = XMLCFG.XMLAttributeGetValue(variable, "Start"),
+                                            Scale = XMLCFG.XMLAttributeGetValue(variable, "Scale"),
+                                            Offset = XMLCFG.XMLAttributeGetValue(variable, "Offset"),
+                                            AccessProperty = (ReadWrite)Enum.Parse(typeof(ReadWrite), XMLCFG.XMLAttributeGetValue(variable, "AccessProperty"), true),
+                                            FullName = String.Join(".", new string[]{ tempdev.Name, XMLCFG.XMLAttributeGetValue(variable, "Name") }),
+                                        };
+                                        AlarmEnitity tempAlarm = new AlarmEnitity
+                                        {
+                                            AlarmEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "AlarmEnable")),
+                                            ArchiveEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "RecordEnable")),
+                                            SetLimitEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "SetLimitEnable")),
+                                        };
+                                        if (tempAlarm.AlarmEnable)
+                                        {
+                                            tempAlarm.AlarmType = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "AlarmType"));
+                                            tempAlarm.DiscreteAlarmType = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "DiscreteAlarmType"));
+                                            tempAlarm.DiscreteAlarmPriority = Int32.Parse(XMLCFG.XMLAttributeGetValue(variable, "DiscreteAlarmPriority"));
+                                            tempAlarm.DiscreteAlarmNote = XMLCFG.XMLAttributeGetValue(variable, "DiscreteAlarmNote");
+                                            tempAlarm.LoLoAlarmEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "LoLoAlarmEnable"));
+                                            tempAlarm.LoLoAlarmValue = Single.Parse(XMLCFG.XMLAttributeGetValue(variable, "LoLoAlarmValue"));
+                                            tempAlarm.LoLoAlarmPriority = Int32.Parse(XMLCFG.XMLAttributeGetValue(variable, "LoLoAlarmPriority"));
+                                            tempAlarm.LoLoAlarmNote = XMLCFG.XMLAttributeGetValue(variable, "LoLoAlarmNote");
+                                            tempAlarm.LowAlarmEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "LowAlarmEnable"));
+                                            tempAlarm.LowAlarmValue = Single.Parse(XMLCFG.XMLAttributeGetValue(variable, "LowAlarmValue"));
+                                            tempAlarm.LowAlarmPriority = Int32.Parse(XMLCFG.XMLAttributeGetValue(variable, "LowAlarmPriority"));
+                                            tempAlarm.LowAlarmNote = XMLCFG.XMLAttributeGetValue(variable, "LowAlarmNote");
+                                            tempAlarm.HighAlarmEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "HighAlarmEnable"));
+                                            tempAlarm.HighAlarmValue = Single.Parse(XMLCFG.XMLAttributeGetValue(variable, "HighAlarmValue"));
+                                            tempAlarm.HighAlarmPriority = Int32.Parse(XMLCFG.XMLAttributeGetValue(variable, "HighAlarmPriority"));
+                                            tempAlarm.HighAlarmNote = XMLCFG.XMLAttributeGetValue(variable, "HighAlarmNote");
+                                            tempAlarm.HiHiAlarmEnable = Boolean.Parse(XMLCFG.XMLAttributeGetValue(variable, "HiHiAlarmEnable"));
+                                            tempAlarm.HiHiAlarmValue = Single.Parse(XMLCFG.XMLAttributeGetValue(variable, "HiHiAlarmValue"));
+                                            tempAlarm.HiHiAlarmPriority = Int32.Parse(XMLCFG.XMLAttributeGetValue(variable, "HiHiAlarmPriority"));
+                                            tempAlarm.HiHiAlarmNote = XMLCFG.XMLAttributeGetValue(variable, "HiHiAlarmNote");
+                                        }
+
+                                        if (tempAlarm.ArchiveEnable)
+                                        {
+                                            tempAlarm.ArchivePeriod = Int32.Parse(XMLCFG.XMLAttributeGetValue(variable, "RecordPeriod"));
+                                        }
+
+                                        if (tempAlarm.SetLimitEnable)
+                                        {
+                                            tempAlarm.SetLimitMax = Single.Parse(XMLCFG.XMLAttributeGetValue(variable, "SetLimitMax"));
+                                            tempAlarm.SetLimitMin = Single.Parse(XMLCFG.XMLAttributeGetValue(variable, "SetLimitMin"));
+                                        }
+
+                                        varItem.Alarm = tempAlarm;
+                                        tempdg.varList.Add(varItem);
+                                    }
+
+                                    tempdev.DeviceGroupList.Add(tempdg);
+                                }
+
+                                nodeList.Add(tempdev);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+            return nodeList;
+        }
+    }
+}
