@@ -71,7 +71,7 @@ namespace lanvoTra.Node.Variable
             Type = "float";
             Scale = "1";
             Offset = "0";
-            VarType = DataType.INT16;
+            VarType = DataType.Short;
             AccessProperty = ReadWrite.只读;
         }
 
