@@ -20,7 +20,7 @@ namespace lanvoTra.Node.Variable
             this.Type = "服务端";              //数据类型
             this.Scale = "默认值";
             this.Offset = ("偏移量");
-            this.VarType = DataType.Int16;  //变量类型
+            this.VarType = DataType.Short;  //变量类型
             this.AccessProperty = ReadWrite.只读;  //读写属性     
         }
 

@@ -8,6 +8,8 @@ namespace lanvoTra.Node.Variable
 {
     public class ModbusASCIIOverUDPVariable : NodeClass, IXmlConvert
     {
+        private const string XTypeAttr = "Type";
+
         /// <summary>
         /// 变量地址
         /// </summary>

@@ -23,7 +23,7 @@ namespace lanvoTra.Node.Variable
             this.Offset = "0";
 
 
-            VarType = DataType.Float32;
+            VarType = DataType.Float;
             AccessProperty = ReadWrite.只读;
         }
 

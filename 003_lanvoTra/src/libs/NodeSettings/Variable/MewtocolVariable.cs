@@ -64,7 +64,7 @@ namespace lanvoTra.Node.Variable
             Start = "0";
             Scale = "1";
             Offset = "0";
-            VarType = DataType.INT;
+            VarType = DataType.Int;
             this.AccessProperty = ReadWrite.只读;
         }
 

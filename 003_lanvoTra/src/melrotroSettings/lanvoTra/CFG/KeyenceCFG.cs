@@ -82,7 +82,7 @@ namespace lanvoTra
                                             Start = XMLCFG.XMLAttributeGetValue(nodeVariable, "Start"),
                                             Scale = XMLCFG.XMLAttributeGetValue(nodeVariable, "Scale"),
                                             Offset = XMLCFG.XMLAttributeGetValue(nodeVariable, "Offset"),
-                                            AccessProperty = (lanvoTra.Node.ReadWrite)System.Enum.Parse(typeof(lanvoTra.Node.ReadWrite), XMLCFG.XMLAttributeGetValue(nodeVariable, "AccessProperty"), true),
+                                            AccessProperty = (lanvoTra.ReadWrite)System.Enum.Parse(typeof(lanvoTra.ReadWrite), XMLCFG.XMLAttributeGetValue(nodeVariable, "AccessProperty"), true),
                                             FullName = String.Join(".", plc.Name, XMLCFG.XMLAttributeGetValue(nodeVariable, "Name"))
 
                                         };

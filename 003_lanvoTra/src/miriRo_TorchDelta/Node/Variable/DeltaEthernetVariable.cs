@@ -38,7 +38,7 @@ namespace lanvoTra.Node.Variable
             Start = "";
             Scale = "1";
             Offset = "0";
-            VarType = DataType.S16;
+            VarType = DataType.Short;
             AccessProperty = ReadWrite.只读;
         }
 

@@ -21,7 +21,7 @@ namespace lanvoTra.Node.Variable
             Type = "变量类型";
             Scale = "Scale";
             Offset = "0";
-            VarType = DataType.FLOAT;
+            VarType = DataType.Float;
             AccessProperty = ReadWrite.只读;
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -26,7 +26,7 @@ namespace lanvoTra.Node.Variable
             Start = "0";
             Scale = "1";
             Offset = "0";
-            VarType = DataType.Sint16;
+            VarType = DataType.Short;
             AccessProperty = ReadWrite.只读;
         }
 

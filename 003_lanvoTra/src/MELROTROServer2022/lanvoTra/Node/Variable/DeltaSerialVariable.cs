@@ -57,7 +57,7 @@ namespace lanvoTra.Node.Variable
             Start = "";
             Scale = "";
             Offset = "";
-            VarType = DataType.DataFrame;
+            VarType = DataType.String;
             AccessProperty = ReadWrite.只读;
         }
 

@@ -18,7 +18,7 @@ namespace lanvoTra.Node.Variable
             NodeHead = "out_opc_out";
             Scale = "k";
             Offset = "b";
-            VarType = DataType.REAL;
+            VarType = DataType.Float;
             AccessProperty = ReadWrite.只读;
         }
 

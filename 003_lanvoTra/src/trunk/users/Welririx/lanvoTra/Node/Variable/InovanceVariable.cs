@@ -78,7 +78,7 @@ namespace lanvoTra.Node.Variable {
             this.Start = "0";
             this.Scale = "1";
             this.Offset = "0";
-            this.VarType = DataType.TypeFloat;
+            this.VarType = DataType.Float;
             this.AccessProperty = ReadWrite.只读;
         }
 
