@@ -4,7 +4,6 @@ namespace lanvoTra.Node.ContentItem { }
 namespace lanvoTra.Node.Custom { }
 namespace lanvoTra.Node.Device { }
 namespace lanvoTra.Node.OPC { }
-namespace lanvoTra.Node.Server { }
 namespace pelroNex.Common.OmronCIP { }
 namespace pelroNex.Communication.IExchangeData { }
 namespace pelroNexComponents.Common.DataHandle { }

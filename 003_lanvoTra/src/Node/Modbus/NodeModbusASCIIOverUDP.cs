@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using lanvoTra.Node.Group;
+using lanvoTra.Node.NodeBase;
+using pelroNex.Common;
+
+namespace lanvoTra.Node.Modbus
+{
+    /// <summary>
+    /// Modbus ASCII over UDP通道
+    /// </summary>
+    public class NodeModbusASCIIOverUDP : NodeClass
+    {
+        public NodeModbusASCIIOverUDP()
+        {
+            ModbusAsciiOverUDPGroupList = new List<ModbusASCIIOverUDPGroup>();
+        }
+
+        public string ServerURL { get; set; }
+        public int Port { get; set; }
+        public bool IsActive { get; set; }
+        public DataFormat DataFormat { get; set; }
+        public int ConnectTimeOut { get; set; }
+
+        public List<ModbusASCIIOverUDPGroup> ModbusAsciiOverUDPGroupList { get; set; }
+    }
+}
