@@ -569,11 +569,11 @@ namespace pelroNex
                     case Common.DataType.Bool:
                         if (int.TryParse(address, out int iAddress))//输出线圈
                         {
-                            result.IsSuccess = ForceCoil(devId, iAddress, value == "true" || value.ToLower() == "1");
+                            result.IsSuccess = ForceCoil(devId, iAddress, value == "1" || value.ToLower() == "true");
                         }
                         else
                         {
-                            result.IsSuccess = PreSetBoolReg(devId, address, value == "true" || value.ToLower() == "1");
+                            result.IsSuccess = PreSetBoolReg(devId, address, value == "1" || value.ToLower() == "true");
                         }
                         break;
                     case Common.DataType.Byte:

@@ -13,7 +13,7 @@ namespace pelroNex
         public static double FromByteArray(byte[] bytes)
         {
             double data = 0;
-            short value = ShortLib.GetShortFromByteArray(new byte[] { bytes[1], bytes[0] }, 0, DataFormat.ABCD);
+            short value = ShortLib.GetShortFromByteArray(new byte[] { bytes[0], bytes[1] }, 0, DataFormat.ABCD);
             string s = Conversion.ValToBinString(value);
             data = Conversion.BinStringToInt(s.Substring(4, 4)) * 100;
             data += Conversion.BinStringToInt(s.Substring(8, 4)) * 10;
