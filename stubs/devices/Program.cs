@@ -10,6 +10,7 @@ namespace Devices
             switch (args.Length > 0 ? args[0] : "")
             {
                 case "modbus": return ModbusDevice.Run(args);
+                case "keyence": return KeyenceDevice.Run(args);
                 default:
                     Console.Error.WriteLine("usage: mono Devices.exe <device> [options]   (README: Stand-ins)");
                     return 2;

@@ -17,6 +17,8 @@ namespace pelroNex
     {
         private ReverseWordTransform ByteTransform;
 
+        private DataFormat dataFormat;
+
         private int sendTimeOut;
 
         private int receiveTimeOut;
@@ -128,6 +130,7 @@ namespace pelroNex
             this.bReceive = new byte[512];
             this.InteractiveLock = new SimpleHybirdLock();
             this.ByteTransform = new ReverseWordTransform(dataFormat);
+            this.dataFormat = dataFormat;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -476,7 +479,7 @@ namespace pelroNex
         public string Read(string address, LinkDataType tpye = LinkDataType.None)
         {
             address = AddressHandle(address);
-            string str = "RDS " + address + GetDataType(tpye) + "\r";
+            string str = "RD " + address + GetDataType(tpye) + "\r";
             return SendAndReceive(str)?.Replace("\r\n", "");
         }
 
@@ -679,7 +682,7 @@ namespace pelroNex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Write(string address, float[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromFloatArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromFloatArray(values, dataFormat));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -691,7 +694,7 @@ namespace pelroNex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Write(string address, long[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromLongArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromLongArray(values, dataFormat));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -703,7 +706,7 @@ namespace pelroNex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Write(string address, ulong[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromULongArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromULongArray(values, dataFormat));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -715,7 +718,7 @@ namespace pelroNex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Write(string address, double[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromDoubleArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromDoubleArray(values, dataFormat));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -728,7 +731,7 @@ namespace pelroNex
         public bool Write(string address, string value, LinkDataType tpye = LinkDataType.None)
         {
             address = AddressHandle(address);
-            string s = "WRS " + address + GetDataType(tpye) + " " + value + "\r";
+            string s = "WR " + address + GetDataType(tpye) + " " + value + "\r";
             string text = SendAndReceive(s);
             if (text == null)
             {
@@ -858,9 +861,9 @@ namespace pelroNex
                 case LinkDataType.Short:
                     return ".S";
                 case LinkDataType.UInt:
-                    return ".L";
-                case LinkDataType.Int:
                     return ".D";
+                case LinkDataType.Int:
+                    return ".L";
                 case LinkDataType.Hex:
                     return ".H";
                 case LinkDataType.None:

@@ -93,7 +93,7 @@ namespace pelroNex
             byteArray.Add(new byte[2] { 67, 82 });
             if (StationId > 0)
             {
-                byteArray.Add(ByteArrayLib.GetByteArrayFromShort(StationId, DataFormat.ABCD));
+                byteArray.Add(encoding.GetBytes(StationId.ToString("D2")));
             }
 
             byteArray.Add((byte)13);
@@ -423,15 +423,15 @@ namespace pelroNex
         public string Read(string address, LinkDataType tpye = LinkDataType.None)
         {
             address = AddressHandle(address);
-            string str = "RDS " + address + GetDataType(tpye) + "\r";
-            return SendAndReceive(str)?.Replace("\r", string.Empty);
+            string str = "RD " + address + GetDataType(tpye) + "\r";
+            return SendAndReceive(str)?.Replace("\r\n", string.Empty);
         }
 
         public string Read(string address, int count, LinkDataType tpye = LinkDataType.None)
         {
             address = AddressHandle(address);
             string str = "RDS " + address + GetDataType(tpye) + " " + count + "\r";
-            return SendAndReceive(str)?.Replace("\r", string.Empty);
+            return SendAndReceive(str)?.Replace("\r\n", string.Empty);
         }
 
         public MelrotroResult Write(string address, string value, DataType dataType)
@@ -626,7 +626,7 @@ namespace pelroNex
 
         public bool Write(string address, long[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromLongArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromLongArray(values, DataFormat));
         }
 
         public bool Write(string address, long value)
@@ -636,7 +636,7 @@ namespace pelroNex
 
         public bool Write(string address, ulong[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromULongArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromULongArray(values, DataFormat));
         }
 
         public bool Write(string address, ulong value)
@@ -646,7 +646,7 @@ namespace pelroNex
 
         public bool Write(string address, double[] values)
         {
-            return Write(address, ByteArrayLib.GetByteArrayFromDoubleArray(values, DataFormat.ABCD));
+            return Write(address, ByteArrayLib.GetByteArrayFromDoubleArray(values, DataFormat));
         }
 
         public bool Write(string address, double value)
@@ -657,7 +657,7 @@ namespace pelroNex
         public bool Write(string address, string value, LinkDataType tpye = LinkDataType.None)
         {
             address = AddressHandle(address);
-            string str = "WRS " + address + GetDataType(tpye) + " " + value + "\r";
+            string str = "WR " + address + GetDataType(tpye) + " " + value + "\r";
             string text = SendAndReceive(str);
             if (text == null)
             {
@@ -745,7 +745,7 @@ namespace pelroNex
 
         public bool StartPLC()
         {
-            string sendStr = "R";
+            string sendStr = "R\r";
             string text = SendAndReceive(sendStr);
             if (text == null)
             {
@@ -757,7 +757,7 @@ namespace pelroNex
 
         public bool StopPLC()
         {
-            string sendStr = "P";
+            string sendStr = "P\r";
             string text = SendAndReceive(sendStr);
             if (text == null)
             {
@@ -769,7 +769,7 @@ namespace pelroNex
 
         public bool GetPLCState()
         {
-            string sendStr = "?K";
+            string sendStr = "?K\r";
             string text = SendAndReceive(sendStr);
             if (text == null)
             {
@@ -785,19 +785,19 @@ namespace pelroNex
             switch (dataType)
             {
                 case LinkDataType.UShort:
-                    empty = "U";
+                    empty = ".U";
                     break;
                 case LinkDataType.Short:
-                    empty = "S";
+                    empty = ".S";
                     break;
                 case LinkDataType.UInt:
-                    empty = "D";
+                    empty = ".D";
                     break;
                 case LinkDataType.Int:
-                    empty = "L";
+                    empty = ".L";
                     break;
                 case LinkDataType.Hex:
-                    empty = "H";
+                    empty = ".H";
                     break;
                 case LinkDataType.None:
                     empty = "";
