@@ -1,0 +1,78 @@
+using System;
+using System.IO.Ports;
+using Devices;
+using pelroNex;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Keyence KV clients against the Keyence upper-link stand-in (TCP and pty) and the MC stand-in.</summary>
+    public class KeyenceTests : IDisposable
+    {
+        readonly KeyenceDevice device = new KeyenceDevice();
+
+        public void Dispose() => device.Dispose();
+
+        delegate bool Reader<T>(string address, ref T value);
+
+        static void RoundTrip<T>(Func<string, T, bool> write, Reader<T> read, string address, params T[] values)
+        {
+            foreach (T v in values)
+            {
+                T got = default(T);
+                Assert.True(write(address, v), address + " write " + v);
+                Assert.True(read(address, ref got), address + " read");
+                Assert.Equal(v, got);
+            }
+        }
+
+        [Fact]
+        public void Serial_connects_reads_back_and_runs()
+        {
+            device.Station = 1;
+            var plc = new KeyenceSerial { StationId = 1 };
+            Assert.True(plc.Connect(9600, device.ServePty(), 8, Parity.None, StopBits.One));
+            Assert.True(device.Connected);
+            RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "MR100", true, false);
+            RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "LR1015", true, false);
+            RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2, 12345);
+            RoundTrip<short>(plc.Write, plc.Readshort, "W1A", 7, short.MinValue);
+            RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535, 513);
+            RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000, 16909060);
+            RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000, 7);
+            RoundTrip<float>(plc.Write, plc.Readfloat, "DM106", 1.5f, -3.25f);
+            RoundTrip<long>(plc.Write, plc.Readlong, "DM110", -5000000000, 72623859790382856);
+            RoundTrip<ulong>(plc.Write, plc.Readulong, "DM120", ulong.MaxValue, 42);
+            RoundTrip<double>(plc.Write, plc.Readdouble, "DM130", 2.5E+100, -0.125);
+            foreach (string s in new[] { "PLC1", "AB" })
+            {
+                string got = null;
+                Assert.True(plc.Write("DM300", s));
+                Assert.True(plc.Readstring("DM300", s.Length / 2, ref got));
+                Assert.Equal(s, got);
+            }
+            Assert.True(plc.StopPLC());
+            Assert.False(plc.GetPLCState());
+            Assert.True(plc.StartPLC());
+            Assert.True(plc.GetPLCState());
+            plc.DisConnect();
+            Assert.False(device.Connected);
+        }
+
+        [Fact]
+        public void Link_sets_resets_runs_and_stops()
+        {
+            var link = new KeyenceLink();
+            Assert.True(link.Connect("127.0.0.1", device.ServeTcp()));
+            bool[] bits = null;
+            Assert.True(link.SetBool("MR1014", 3));
+            Assert.True(link.RstBool("MR1015"));
+            Assert.True(link.Readbool("MR1014", 4, ref bits));
+            Assert.Equal(new[] { true, false, true, false }, bits);
+            Assert.True(link.StopPLC());
+            Assert.False(link.GetPLCState());
+            Assert.True(link.StartPLC());
+            Assert.True(link.GetPLCState());
+        }
+    }
+}
