@@ -287,11 +287,11 @@ namespace pelroNex.PLC
             switch (Protocol)
             {
                 case KeyenceProtocolType.KeyenceMCBinary:
-                    return mcbinary.Write(address, value, IsRegBool).IsSuccess;
+                    return (IsRegBool ? mcbinary.Write(address, value, IsRegBool) : mcbinary.Write(address, value)).IsSuccess;
                 case KeyenceProtocolType.KeyenceMCASCII:
-                    return mcascii.Write(address, value, IsRegBool).IsSuccess;
+                    return (IsRegBool ? mcascii.Write(address, value, IsRegBool) : mcascii.Write(address, value)).IsSuccess;
                 case KeyenceProtocolType.KeyenceLink:
-                    return keyencelink.Write(address, value);
+                    return IsRegBool ? keyencelink.Write(address, value, IsRegBool) : keyencelink.Write(address, value);
                 default:
                     return false;
             }
