@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -16,7 +17,7 @@ namespace Devices
     {
         sealed class Area
         {
-            public string Name; public byte Code; public bool Bit; public bool Hex; public ushort[] Cells = new ushort[0x10000];
+            public string Name; public byte Code; public bool Bit; public bool Hex; public Dictionary<int, ushort> Cells = new Dictionary<int, ushort>();
         }
 
         // 3E ASCII name (1E code = the name's two characters, '*' as space), 3E binary code, bit device, hex numbering
@@ -41,6 +42,10 @@ namespace Devices
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             new Thread(Accept) { IsBackground = true }.Start();
+            // one read of each frame kind, so that the first request of a client is answered as fast as the rest
+            Handle(new MemoryStream(new byte[] { 0x50, 0, 0, 0xFF, 0xFF, 3, 0, 12, 0, 10, 0, 1, 4, 0, 0, 0, 0, 0, 0xA8, 1, 0 }));
+            Handle(new MemoryStream(Encoding.ASCII.GetBytes("500000FF03FF000018000A04010000D*0000000001")));
+            Handle(new MemoryStream(new byte[] { 1, 0xFF, 10, 0, 0, 0, 0, 0, 0x20, 0x44, 1, 0 }));
         }
 
         public void Dispose() => listener.Stop();
@@ -53,17 +58,14 @@ namespace Devices
             return 0;
         }
 
+        // the accepting thread serves its client at once; the next client gets a new accepting thread
         void Accept()
         {
-            try
-            {
-                while (true)
-                {
-                    var client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception) { } // listener stopped
+            TcpClient client;
+            try { client = listener.AcceptTcpClient(); }
+            catch (Exception) { return; } // listener stopped
+            new Thread(Accept) { IsBackground = true }.Start();
+            Serve(client);
         }
 
         void Serve(TcpClient client)
@@ -73,19 +75,21 @@ namespace Devices
             {
                 try
                 {
-                    var first = new byte[1];
-                    while (Fill(s, first, 0, 1))
-                    {
-                        byte[] reply = first[0] == 0x50 ? Binary3E(s) : first[0] == (byte)'5' ? Ascii3E(s) : Frame1E(s, first[0]);
-                        if (reply == null) return;
-                        s.Write(reply, 0, reply.Length);
-                    }
+                    byte[] reply;
+                    while ((reply = Handle(s)) != null) s.Write(reply, 0, reply.Length);
                 }
                 catch (Exception) { } // client gone
             }
         }
 
-        static bool Fill(NetworkStream s, byte[] buf, int off, int n)
+        // one request in, its reply out (null: stream ended or not a request)
+        byte[] Handle(Stream s)
+        {
+            var first = Read(s, 1);
+            return first == null ? null : first[0] == 0x50 ? Binary3E(s) : first[0] == (byte)'5' ? Ascii3E(s) : Frame1E(s, first[0]);
+        }
+
+        static bool Fill(Stream s, byte[] buf, int off, int n)
         {
             while (n > 0)
             {
@@ -96,7 +100,7 @@ namespace Devices
             return true;
         }
 
-        static byte[] Read(NetworkStream s, int n)
+        static byte[] Read(Stream s, int n)
         {
             var buf = new byte[n];
             return Fill(s, buf, 0, n) ? buf : null;
@@ -108,11 +112,11 @@ namespace Devices
             read = new ushort[0];
             if (area == null) return 0xC05C;
             if (area.Bit != bitUnit) return 0xC05B;
-            if (points < 1 || addr + points > area.Cells.Length) return 0xC056;
+            if (points < 1 || addr + points > 0x1000000) return 0xC056;
             lock (sync)
             {
-                if (values == null) read = area.Cells.Skip(addr).Take(points).ToArray();
-                else Array.Copy(values, 0, area.Cells, addr, Math.Min(points, values.Length));
+                if (values == null) read = Enumerable.Range(addr, points).Select(a => area.Cells.TryGetValue(a, out ushort v) ? v : (ushort)0).ToArray();
+                else for (int i = 0; i < points && i < values.Length; i++) area.Cells[addr + i] = values[i];
             }
             return 0;
         }
@@ -134,7 +138,7 @@ namespace Devices
         static byte[] PackWords(ushort[] words) => words.SelectMany(BitConverter.GetBytes).ToArray();
 
         // 3E binary: 50 00 net pc io(2) st len(2) | timer(2) cmd(2) sub(2) dev#(3) code pts(2) data
-        byte[] Binary3E(NetworkStream s)
+        byte[] Binary3E(Stream s)
         {
             var head = Read(s, 8);
             if (head == null) return null;
@@ -156,7 +160,7 @@ namespace Devices
         }
 
         // 3E ASCII: "5000" net(2) pc(2) io(4) st(2) len(4) | timer(4) cmd(4) sub(4) name(2) dev#(6) pts(4) data; hex text, MSB first
-        byte[] Ascii3E(NetworkStream s)
+        byte[] Ascii3E(Stream s)
         {
             var head = Read(s, 17);
             if (head == null) return null;
@@ -178,7 +182,7 @@ namespace Devices
         }
 
         // 1E binary: sub(00 bit read, 01 word read, 02 bit write, 03 word write) pc timer(2) dev#(4) code(2) n(0 = 256) 00 data
-        byte[] Frame1E(NetworkStream s, byte sub)
+        byte[] Frame1E(Stream s, byte sub)
         {
             var head = Read(s, 11);
             if (head == null || sub > 3) return null;

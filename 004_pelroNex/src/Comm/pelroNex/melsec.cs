@@ -459,9 +459,9 @@ namespace pelroNex
 			case MelsecProtocolType.MCBinary:
 				return mcbinary.Write(address, value, encoding).IsSuccess;
 			case MelsecProtocolType.MCASCII:
-				return mcascii.Write(address, value).IsSuccess;
+				return mcascii.Write(address, value, encoding).IsSuccess;
 			case MelsecProtocolType.A1EBinary:
-				return a1ENet.Write(address, value).IsSuccess;
+				return a1ENet.Write(address, value, encoding).IsSuccess;
 			default:
 				return false;
 			}

@@ -158,7 +158,7 @@ namespace pelroNex
         /// <returns></returns>
         public MelrotroResult<bool[]> ReadBool(string address, ushort length)
         {
-            MelrotroResult<MelsecMcDataType, int> analysis = MelsecHelper.McAnalysisAddress(address, IsFx5U);
+            MelrotroResult<MelsecMcDataType, int> analysis = McAnalysisAddress(address);
             if (!analysis.IsSuccess) return MelrotroResult.CreateFailedResult<bool[]>(analysis);
             if (analysis.Content1.DataType == 0x00) return MelrotroResult.CreateFailedResult<bool[]>(analysis);
             MelrotroResult<byte[]> content =Read(address, length);
@@ -332,6 +332,12 @@ namespace pelroNex
                         break;
                     case DataType.UInt:
                         result = Write(address, Convert.ToUInt32(value));
+                        break;
+                    case DataType.Long:
+                        result = Write(address, Convert.ToInt64(value));
+                        break;
+                    case DataType.ULong:
+                        result = Write(address, Convert.ToUInt64(value));
                         break;
                     case DataType.Float:
                         result = Write(address, Convert.ToSingle(value));
@@ -557,7 +563,7 @@ namespace pelroNex
         /// <returns>带有成功标志的指令数据</returns>
         public MelrotroResult<byte[]> BuildReadCommand(string address, ushort length, byte networkNumber = 0x00, byte networkStationNumber = 0x00)
         {
-            MelrotroResult<MelsecMcDataType, int> analysis = MelsecHelper.McAnalysisAddress(address, IsFx5U);
+            MelrotroResult<MelsecMcDataType, int> analysis = McAnalysisAddress(address);
 
             if (!analysis.IsSuccess) return MelrotroResult.CreateFailedResult<byte[]>(analysis);
 
@@ -596,7 +602,7 @@ namespace pelroNex
         /// <returns>带有成功标志的指令数据</returns>
         public MelrotroResult<byte[]> BuildWriteCommand(string address, byte[] value, byte networkNumber = 0x00, byte networkStationNumber = 0x00)
         {
-            MelrotroResult<MelsecMcDataType, int> analysis = MelsecHelper.McAnalysisAddress(address, IsFx5U);
+            MelrotroResult<MelsecMcDataType, int> analysis = McAnalysisAddress(address);
 
             if (!analysis.IsSuccess) return MelrotroResult.CreateFailedResult<byte[]>(analysis);
 
@@ -688,11 +694,18 @@ namespace pelroNex
         #endregion
         #region Private Method
         /// <summary>
+        /// 解析地址，得到软元件类型和偏移地址(派生类可换用自己的软元件名称)
+        /// </summary>
+        protected virtual MelrotroResult<MelsecMcDataType, int> McAnalysisAddress(string address)
+        {
+            return MelsecHelper.McAnalysisAddress(address, IsFx5U);
+        }
+        /// <summary>
         /// 核心的数据交互方法
         /// </summary>
         /// <param name="SendByte">发送的字节数据</param>
         /// <returns></returns>
-        private byte[] SendAndReceive(byte[] SendByte)
+        protected virtual byte[] SendAndReceive(byte[] SendByte)
         {
             InteractiveLock.Enter();
             byte[] buffer = new byte[1024];
