@@ -104,7 +104,7 @@ namespace Tests
 
     public class ModbusTcpTests : ModbusClientTests
     {
-        readonly ModbusTcp client = new ModbusTcp();
+        readonly ModbusTcp client = new ModbusTcp { WaitTimes = 50 }; // ~500 ms deadline: tests run in parallel
 
         public ModbusTcpTests()
         {
@@ -150,7 +150,7 @@ namespace Tests
 
         public ModbusUdpTests()
         {
-            client = new ModbusUdp("127.0.0.1", Device.ServeUdp(ModbusDevice.Mbap)) { ReceiveTimeOut = 500 };
+            client = new ModbusUdp("127.0.0.1", Device.ServeUdp(ModbusDevice.Mbap)) { ReceiveTimeOut = 1000 };
         }
 
         protected override MelrotroResult Write(string a, string v, DataType t) => client.Write(a, v, t);
@@ -163,7 +163,7 @@ namespace Tests
 
     public class ModbusAsciiTests : ModbusClientTests
     {
-        readonly ModbusAscii client = new ModbusAscii { SleepTime = 20, ReceiveTimeOut = 500 };
+        readonly ModbusAscii client = new ModbusAscii { SleepTime = 20, ReceiveTimeOut = 1000 };
 
         public ModbusAsciiTests()
         {
@@ -186,7 +186,7 @@ namespace Tests
 
     public class ModbusAsciiOverTcpTests : ModbusClientTests
     {
-        readonly ModbusAsciiOverTCP client = new ModbusAsciiOverTCP();
+        readonly ModbusAsciiOverTCP client = new ModbusAsciiOverTCP { WaitTimes = 25 };
 
         public ModbusAsciiOverTcpTests()
         {
@@ -213,7 +213,7 @@ namespace Tests
 
         public ModbusAsciiOverUdpTests()
         {
-            client = new ModbusAsciiOverUDP("127.0.0.1", Device.ServeUdp(ModbusDevice.Ascii)) { ReceiveTimeOut = 500 };
+            client = new ModbusAsciiOverUDP("127.0.0.1", Device.ServeUdp(ModbusDevice.Ascii)) { ReceiveTimeOut = 1000 };
         }
 
         protected override MelrotroResult Write(string a, string v, DataType t) => client.Write(1, a, v, t);
