@@ -41,7 +41,7 @@ namespace lanvoTra
                     {
                         if (item.Name == "Node")
                         {
-                            var ParaString = XMLCFG.XMLAttributeGetValue(item, "CommType");
+                            var ParaString = XMLCFG.XMLAttributeGetValue(item, "DataGatherMethod");
                             //判断是否为OPCDA类型
                             if (ParaString == DataGatherMethod.OPCDA.ToString())
                             {

@@ -44,7 +44,7 @@ namespace lanvoTra
                     {
                         if (item.Name == "Node")
                         {
-                            var ParaString = XMLCFG.XMLAttributeGetValue(item, "CommType");
+                            var ParaString = XMLCFG.XMLAttributeGetValue(item, "DataGatherMethod");
                             //判断是否为OPCUA类型
                             if (ParaString == DataGatherMethod.OPCUA.ToString())
                             {
