@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.IO.Ports;
+using lanvoTra.Node.Group;
+using lanvoTra.Node.NodeBase;
+
+namespace lanvoTra.Node.Device
+{
+    /// <summary>
+    /// 三菱FXLink设备
+    /// </summary>
+    public class NodeFXLink : NodeClass
+    {
+        public NodeFXLink()
+        {
+            DeviceGroupList = new List<FXLinkDeviceGroup>();
+        }
+
+        public string PortNum { get; set; }
+        public int Paud { get; set; }
+        public Parity Parity { get; set; }
+        public string DataBits { get; set; }
+        public StopBits StopBits { get; set; }
+        public int SleepTime { get; set; }
+        public bool IsActive { get; set; }
+        public int ConnectTimeOut { get; set; }
+        public int ReConnectTime { get; set; }
+        public int MaxErrorTimes { get; set; }
+        public int StationNo { get; set; }
+        public int TimeOut { get; set; }
+        public bool SumCheckEnable { get; set; }
+
+        public List<FXLinkDeviceGroup> DeviceGroupList { get; set; }
+    }
+}

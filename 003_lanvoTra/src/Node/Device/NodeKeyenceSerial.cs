@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.IO.Ports;
+using lanvoTra.Node.Group;
+using lanvoTra.Node.NodeBase;
+
+namespace lanvoTra.Node.Device
+{
+    /// <summary>
+    /// 基恩士串口设备
+    /// </summary>
+    public class NodeKeyenceSerial : NodeClass
+    {
+        public NodeKeyenceSerial()
+        {
+            DeviceGroupList = new List<KeyenceSerialDeviceGroup>();
+        }
+
+        public string PortNum { get; set; }
+        public int Paud { get; set; }
+        public Parity Parity { get; set; }
+        public string DataBits { get; set; }
+        public StopBits StopBits { get; set; }
+        public int SleepTime { get; set; }
+        public bool IsActive { get; set; }
+        public int ConnectTimeOut { get; set; }
+        public int ReConnectTime { get; set; }
+        public int MaxErrorTimes { get; set; }
+
+        public List<KeyenceSerialDeviceGroup> DeviceGroupList { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using lanvoTra.Node.NodeBase;
+using lanvoTra.Node.Variable;
+
+namespace lanvoTra.Node.Group
+{
+    /// <summary>
+    /// 三菱以太网PLC设备组
+    /// </summary>
+    public class MelsecDeviceGroup : NodeClass
+    {
+        public bool IsActive { get; set; }
+        public MelsecStoreArea StoreArea { get; set; }
+        public string Start { get; set; }
+        public int Length { get; set; }
+
+        /// <summary>
+        /// 设备组下的所有变量
+        /// </summary>
+        public List<MelsecVariable> varList;
+
+        public MelsecDeviceGroup()
+            : base()
+        {
+            varList = new List<MelsecVariable>();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using pelroNex.Common;
+using lanvoTra.Node.NodeBase;
+
+namespace lanvoTra.Node.Variable
+{
+    /// <summary>
+    /// 基恩士以太网PLC变量
+    /// </summary>
+    public class KeyenceVariable : NodeClass
+    {
+        public string VarAddress { get; set; }
+        public DataType VarType { get; set; }
+        public string Start { get; set; }
+        public string Scale { get; set; }
+        public string Offset { get; set; }
+        public ReadWrite AccessProperty { get; set; }
+
+        /// <summary>
+        /// 报警信息类
+        /// </summary>
+        public AlarmEnitity Alarm;
+    }
+}
