@@ -11,9 +11,9 @@ using Xunit;
 namespace Tests
 {
     // The PLC device loaders (issue 11). Each test writes a file in the loader's dialect: a device of the
-    // loader's type code with two groups of two variables (the tree dialects nest a third), the first variable
-    // with alarm, archive and set-limit enabled, and a device of another code. Every attribute gets a value of
-    // its own, and each loaded object is checked against the attributes of its element.
+    // loader's type code with two groups of two variables, the first with alarm, archive and set-limit enabled
+    // (the tree dialects nest one more, enabled too, in it), and a device of another code. Every attribute gets
+    // a value of its own, and each loaded object is checked against the attributes of its element.
     public class LanvoTraDeviceLoaderTests
     {
         class Dialect
@@ -171,7 +171,7 @@ namespace Tests
             Type varType = Member(groupType, "varList").GetGenericArguments()[0];
             string[] device = d.Device.Split(' ', '=');
             var groups = Enumerable.Range(0, 2).Select(g => Element("DeviceGroup", groupType, d.Group,
-                Variable(d, varType, g == 0, d.Tree && g == 0 ? new[] { Variable(d, varType, false) } : new XElement[0]),
+                Variable(d, varType, g == 0, d.Tree && g == 0 ? new[] { Variable(d, varType, true) } : new XElement[0]),
                 Variable(d, varType, false)));
             XElement node = Element(device[0], nodeType, d.Node, new XAttribute(device[1], device[2]), groups);
             return new XDocument(new XElement(d.Root, new XElement("List", node, new XElement(device[0], new XAttribute(device[1], "0")))));
