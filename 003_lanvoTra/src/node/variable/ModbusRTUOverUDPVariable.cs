@@ -254,7 +254,7 @@ namespace lanvoTra.Node.Variable
             if (Alarm.AlarmEnable)
             {
                 list.Add(new NodeClassRenderItem("报警使能", Alarm.AlarmEnable == true ? "是" : "否"));
-                list.Add(new NodeClassRenderItem("报警类型", Alarm.AlarmType == true ? "数字量" : "模拟量"));
+                list.Add(new NodeClassRenderItem("报警类型", Alarm.AlarmType == true ? "模拟量" : "数字量"));
                 if (!Alarm.AlarmType)
                 {
                     list.Add(new NodeClassRenderItem("开关量类型", Alarm.DiscreteAlarmType == true ? "0 变 1" : "1 变 0"));

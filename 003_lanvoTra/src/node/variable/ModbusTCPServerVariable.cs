@@ -21,11 +21,11 @@ namespace lanvoTra.Node.Variable
         {
             Name = "名称";
             Description = "描述";
-            VarAddress = null;
+            VarAddress = "0";
             NodeType = 100;
             NodeHead = "4";
             Type = Int16;
-            Scale = null;
+            Scale = "1";
             VarType = "Int16";
         }
         [System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]

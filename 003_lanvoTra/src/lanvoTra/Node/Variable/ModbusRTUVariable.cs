@@ -188,14 +188,14 @@ namespace lanvoTra.Node.Variable
             if (Alarm.AlarmEnable)
             {
                 t.Add(new NodeClassRenderItem("报警功能", Alarm.AlarmEnable == false ? "关闭" : "开启"));
-                t.Add(new NodeClassRenderItem("报警类型", Alarm.AlarmType == false ? "模拟量报警" : "离散量报警"));
-                if (!Alarm.AlarmType)//模拟量报警
+                t.Add(new NodeClassRenderItem("报警类型", Alarm.AlarmType == false ? "离散量报警" : "模拟量报警"));
+                if (!Alarm.AlarmType)//离散量报警
                 {
                     t.Add(new NodeClassRenderItem("离散量报警类型", Alarm.DiscreteAlarmType == false ? "下降沿触发" : "上升沿触发"));
                     t.Add(new NodeClassRenderItem("报警优先级", Alarm.DiscreteAlarmPriority.ToString()));
                     t.Add(new NodeClassRenderItem("报警备注", Alarm.DiscreteAlarmNote));
                 }
-                else//离散量报警
+                else//模拟量报警
                 {
                     if (Alarm.LoLoAlarmEnable)
                     {

@@ -224,7 +224,7 @@ namespace lanvoTra.Node.Variable
             List<NodeClassRenderItem> resultList = base.GetNodeClassRenders();
 
             resultList.Add(new NodeClassRenderItem("地址", this.VarAddress));
-            resultList.Add(new NodeClassRenderItem("倍率", this.VarType.ToString()));
+            resultList.Add(new NodeClassRenderItem("数据类型", this.VarType.ToString()));
             resultList.Add(new NodeClassRenderItem("开始值", this.Start));
             resultList.Add(new NodeClassRenderItem("缩放比例", this.Scale.ToString()));
             resultList.Add(new NodeClassRenderItem("偏移", this.Offset.ToString()));

@@ -252,7 +252,7 @@ namespace lanvoTra.Node.Variable
             if (Alarm.AlarmEnable)
             {
                 ps.Add(new NodeClassRenderItem("是否启用告警:", (Alarm.AlarmEnable == false ? "不启用" : "启用")));
-                ps.Add(new NodeClassRenderItem("告警类型:", (Alarm.AlarmType == false ? "限制告警" : "离散告警")));
+                ps.Add(new NodeClassRenderItem("告警类型:", (Alarm.AlarmType == false ? "离散告警" : "限制告警")));
                 if (Alarm.AlarmType == false)
                 {
                     ps.Add(new NodeClassRenderItem("离散告警:", (Alarm.DiscreteAlarmType == false ? "低电平" : "高电平")));

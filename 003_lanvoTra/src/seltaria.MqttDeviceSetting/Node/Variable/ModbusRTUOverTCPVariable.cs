@@ -190,7 +190,7 @@ namespace lanvoTra.Node.Variable
             if (this.Alarm.AlarmEnable)
             {
                 rs.Add(new NodeClassRenderItem("报警设置", this.Alarm.AlarmEnable == true ? "启用" : "禁用"));
-                rs.Add(new NodeClassRenderItem("报警类型", this.Alarm.AlarmType == true ? "开关量报警" : "BTM报警"));
+                rs.Add(new NodeClassRenderItem("报警类型", this.Alarm.AlarmType == true ? "BTM报警" : "开关量报警"));
                 if (!this.Alarm.AlarmType)
                 {
                     rs.Add(new NodeClassRenderItem("真值报警", this.Alarm.DiscreteAlarmType == true ? "合取" : "析取"));

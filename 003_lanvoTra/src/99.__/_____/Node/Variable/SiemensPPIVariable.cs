@@ -206,7 +206,7 @@ namespace lanvoTra.Node.Variable
             nodeClassRenders.Add(new NodeClassRenderItem("偏移量", Offset.ToString()));
             nodeClassRenders.Add(new NodeClassRenderItem("起始地址", Start));
             nodeClassRenders.Add(new NodeClassRenderItem("读写属性", AccessProperty.ToString()));
-            nodeClassRenders.Add(new NodeClassRenderItem("更新时间", Value?.ToString()));
+            nodeClassRenders.Add(new NodeClassRenderItem("变量值", Value?.ToString()));
             #region 报警属性
             if (Alarm.AlarmEnable)
             {

@@ -60,6 +60,7 @@ namespace lanvoTra.Node.Variable
             NodeType = 100;
             NodeHead = "VAR";
             Type = "Levl";
+            VarAddress = "";
             Scale = "1";
             Offset = "0";
             VarType = ComplexDataType.Int;
