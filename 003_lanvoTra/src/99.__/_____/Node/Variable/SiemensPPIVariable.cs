@@ -26,7 +26,7 @@ namespace lanvoTra.Node.Variable
             Start = "0";
             Scale = "1";
             Offset = "0";
-            VarType = DataType.Sint16;
+            VarType = DataType.Short;
             AccessProperty = ReadWrite.只读;
         }
 
@@ -206,7 +206,7 @@ namespace lanvoTra.Node.Variable
             nodeClassRenders.Add(new NodeClassRenderItem("偏移量", Offset.ToString()));
             nodeClassRenders.Add(new NodeClassRenderItem("起始地址", Start));
             nodeClassRenders.Add(new NodeClassRenderItem("读写属性", AccessProperty.ToString()));
-            nodeClassRenders.Add(new NodeClassRenderItem("更新时间", Value?.ToString()));
+            nodeClassRenders.Add(new NodeClassRenderItem("变量值", Value?.ToString()));
             #region 报警属性
             if (Alarm.AlarmEnable)
             {
