@@ -49,20 +49,6 @@ namespace pelroNex
     public class AllenBradleyNet
     {
     }
-
-    /// <summary>
-    /// OPC DA 自动化接口客户端 (lanvoTra 节点的字段类型)
-    /// </summary>
-    public class OpcDaAuto
-    {
-    }
-
-    /// <summary>
-    /// OPC DA 自定义接口客户端 (lanvoTra 节点的字段类型)
-    /// </summary>
-    public class OpcdaCustom
-    {
-    }
 }
 
 namespace pelroNex.Ads
