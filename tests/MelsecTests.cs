@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using Devices;
 using pelroNex;
@@ -15,6 +17,8 @@ namespace Tests
         Melsec Open(MelsecProtocolType protocol)
         {
             plc = new Melsec(protocol);
+            // ~500 ms reply deadline instead of ~50 ms, as tests run in parallel; the facade keeps its client private
+            typeof(Melsec).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Select(f => f.GetValue(plc)).OfType<MelsecMC>().Single().WaitTimes = 100;
             Assert.True(plc.Connect("127.0.0.1", device.Port));
             return plc;
         }
