@@ -1,6 +1,5 @@
 using selrovo.cn.BMSControl;
 using selrovo.cn.BMSModels;
-using SeeSharpTools.JY.GUI;
 
 namespace selrovo.cn.BMSPro {
 
@@ -49,7 +48,7 @@ namespace selrovo.cn.BMSPro {
         private System.Drawing.Point dragFormPoint;
         private System.Drawing.Point mouseDownPoint;
         string SystemPath = System.Windows.Forms.Application.StartupPath + "\\Settings\\System.ini";
-        System.ComponentModel.ComponentResourceManager resource = new System.ComponentModel.ComponentResourceManager(typeof(TabarContrroler));
+        System.ComponentModel.ComponentResourceManager resource = new System.ComponentModel.ComponentResourceManager(typeof(BmsTabar));
 
         private AutoSizeFormClass asc = new AutoSizeFormClass();
         Properties.Settings DefaultSetting = new selrovo.cn.BMSPro.Properties.Settings();
@@ -658,7 +657,7 @@ namespace selrovo.cn.BMSPro {
 
         private void tsm_RegSet_Click(object sender, System.EventArgs e) {
 
-            ManagerForm regist = new ManagerForm();
+            Manager regist = new Manager();
             if (Intervening_Variable.IsChinese) {
                 regist.LangCh();
             }

@@ -749,7 +749,7 @@ namespace selrovo.cn.BMSPro
         public static int HEAT_CB_ADDR = 23;
 
 
-        public static MianForm mianForm = null;
+        public static BmsMain mianForm = null;
         public static BmsMain bmsMain = null;
         public static FrmProtect frmProtect = null;
         public static PramentSetData pramentSetData = null;
@@ -795,7 +795,7 @@ namespace selrovo.cn.BMSPro
         public static System.Timers.Timer timer1 = null;
 
         //tabar控制
-        public static TabarContrroler tabar = null;
+        public static BmsTabar tabar = null;
 
         public static string pwd = "";
 

@@ -3631,7 +3631,7 @@ namespace selrovo.cn.BMSPro
 
         }
 
-        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MianForm));
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BmsMain));
  
         //对ctl中的资源进行处理
         private void ApplyResource(Control control)
