@@ -335,7 +335,15 @@ public class recvdatathread
             d.frame.len = Math.Min(wire[4], (byte)8);
             d.frame.data = new byte[64];
             Array.Copy(wire, 5, d.frame.data, 0, 8);
-            RecvCANData?.Invoke(new[] { d }, 1);
+            try
+            {
+                RecvCANData?.Invoke(new[] { d }, 1);
+            }
+            catch (Exception ex)
+            {
+                // a failing handler does not end the receive thread
+                Console.Error.WriteLine(ex);
+            }
         }
     }
 }
