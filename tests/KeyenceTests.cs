@@ -1,7 +1,10 @@
 using System;
 using System.IO.Ports;
+using System.Linq;
+using System.Reflection;
 using Devices;
 using pelroNex;
+using pelroNex.PLC;
 using Xunit;
 
 namespace Tests
@@ -10,8 +13,13 @@ namespace Tests
     public class KeyenceTests : IDisposable
     {
         readonly KeyenceDevice device = new KeyenceDevice();
+        readonly McDevice mc = new McDevice();
 
-        public void Dispose() => device.Dispose();
+        public void Dispose()
+        {
+            device.Dispose();
+            mc.Dispose();
+        }
 
         delegate bool Reader<T>(string address, ref T value);
 
@@ -24,6 +32,60 @@ namespace Tests
                 Assert.True(read(address, ref got), address + " read");
                 Assert.Equal(v, got);
             }
+        }
+
+        Keyence Open(KeyenceProtocolType type)
+        {
+            var plc = new Keyence(type) { ConnectTimeOut = 10000 };
+            // ~500 ms reply deadline instead of ~50 ms and a longer connect wait, as tests run in parallel; the facade keeps its client private
+            object client = typeof(Keyence).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Select(f => f.GetValue(plc)).Single(c => c is MelsecMC || c is KeyenceLink);
+            client.GetType().GetProperty("WaitTimes").SetValue(client, 100);
+            Assert.True(plc.Connect("127.0.0.1", type == KeyenceProtocolType.KeyenceLink ? device.ServeTcp() : mc.Port));
+            return plc;
+        }
+
+        [Theory]
+        [InlineData(KeyenceProtocolType.KeyenceLink)]
+        [InlineData(KeyenceProtocolType.KeyenceMCBinary)]
+        [InlineData(KeyenceProtocolType.KeyenceMCASCII)]
+        public void Values_read_back(KeyenceProtocolType type)
+        {
+            Keyence plc = Open(type);
+            RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "MR100", true, false);
+            RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "LR1015", true, false);
+            RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2, 12345);
+            RoundTrip<short>(plc.Write, plc.Readshort, "W1A", 7, short.MinValue);
+            RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535, 513);
+            RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000, 16909060);
+            RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000, 7);
+            RoundTrip<float>(plc.Write, plc.Readfloat, "DM106", 1.5f, -3.25f);
+            RoundTrip<long>(plc.Write, plc.Readlong, "DM110", -5000000000, 72623859790382856);
+            RoundTrip<ulong>(plc.Write, plc.Readulong, "DM120", ulong.MaxValue, 42);
+            RoundTrip<double>(plc.Write, plc.Readdouble, "DM130", 2.5E+100, -0.125);
+            foreach (string s in new[] { "PLC1", "AB" })
+            {
+                string got = null;
+                Assert.True(plc.Write("DM300", s));
+                Assert.True(plc.Readstring("DM300", s.Length / 2, ref got));
+                Assert.Equal(s, got);
+            }
+            ushort word = 0;
+            Assert.True(plc.Write("DM400", (ushort)1));
+            Assert.True(plc.Write("DM400.A", true, true));
+            Assert.True(plc.Readushort("DM400", ref word));
+            Assert.Equal(0x401, word);
+        }
+
+        [Theory]
+        [InlineData(KeyenceProtocolType.KeyenceLink)]
+        [InlineData(KeyenceProtocolType.KeyenceMCBinary)]
+        [InlineData(KeyenceProtocolType.KeyenceMCASCII)]
+        public void Unknown_device_fails(KeyenceProtocolType type)
+        {
+            Keyence plc = Open(type);
+            short value = 0;
+            Assert.False(plc.Write("QQ100", (short)1));
+            Assert.False(plc.Readshort("QQ100", ref value));
         }
 
         [Fact]
@@ -62,7 +124,7 @@ namespace Tests
         [Fact]
         public void Link_sets_resets_runs_and_stops()
         {
-            var link = new KeyenceLink();
+            var link = new KeyenceLink { WaitTimes = 100, ConnectTimeOut = 10000 };
             Assert.True(link.Connect("127.0.0.1", device.ServeTcp()));
             bool[] bits = null;
             Assert.True(link.SetBool("MR1014", 3));

@@ -14,7 +14,7 @@ namespace pelroNex
         public static readonly MelsecMcDataType[] McDataTypes =
         {
             MelsecMcDataType.M, MelsecMcDataType.X, MelsecMcDataType.Y, MelsecMcDataType.D,
-            MelsecMcDataType.L, MelsecMcDataType.S, MelsecMcDataType.B, MelsecMcDataType.W
+            MelsecMcDataType.L, MelsecMcDataType.S, MelsecMcDataType.B, MelsecMcDataType.W, MelsecMcDataType.SM
         };
 
         /// <summary>

@@ -69,5 +69,9 @@ namespace pelroNex
         /// 链接寄存器
         /// </summary>
         public static readonly MelsecMcDataType W = new MelsecMcDataType(0xB4, 0x00, "W*", 16);
+        /// <summary>
+        /// 特殊继电器
+        /// </summary>
+        public static readonly MelsecMcDataType SM = new MelsecMcDataType(0x91, 0x01, "SM", 10);
     }
 }
