@@ -52,7 +52,7 @@ namespace Tests
         {
             Keyence plc = Open(type);
             RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "MR100", true, false);
-            RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "LR1015", true, false);
+            RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "CR1015", true, false);
             RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2, 12345);
             RoundTrip<short>(plc.Write, plc.Readshort, "W1A", 7, short.MinValue);
             RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535, 513);

@@ -27,7 +27,14 @@ namespace pelroNex.PLC
         }
 
         /// <summary>
-        /// 基恩士软元件对应的MC软元件：DM→D，W→W，B→B，MR→M，LR→L，CR→SM，R→X；继电器地址为通道×100+位(00-15)，对应通道×16+位
+        /// 基恩士软元件名称及对应的MC软元件：DM→D，W→W，B→B，MR→M，LR→L，CR→SM，R→X；继电器(MR起)地址为通道×100+位(00-15)，对应通道×16+位
+        /// </summary>
+        private static readonly string[] KeyenceNames = { "DM", "W", "B", "MR", "LR", "CR", "R" };
+
+        private static readonly MelsecMcDataType[] McTypes = { MelsecMcDataType.D, MelsecMcDataType.W, MelsecMcDataType.B, MelsecMcDataType.M, MelsecMcDataType.L, MelsecMcDataType.SM, MelsecMcDataType.X };
+
+        /// <summary>
+        /// 解析基恩士地址，例如"DM100","MR1015","W1A"，返回对应的MC软元件类型和偏移地址
         /// </summary>
         internal static MelrotroResult<MelsecMcDataType, int> KeyenceAnalysisAddress(string address)
         {
@@ -36,25 +43,16 @@ namespace pelroNex.PLC
             {
                 address = address.ToUpper();
                 string name = new string(address.TakeWhile(char.IsLetter).ToArray());
-                MelsecMcDataType[] types = { MelsecMcDataType.D, MelsecMcDataType.W, MelsecMcDataType.B, MelsecMcDataType.M, MelsecMcDataType.L, MelsecMcDataType.SM, MelsecMcDataType.X };
-                int index = Array.IndexOf(new[] { "DM", "W", "B", "MR", "LR", "CR", "R" }, name);
-                if (index < 0)
+                int index = Array.IndexOf(KeyenceNames, name);
+                bool relay = index > 2;
+                int number = index < 0 ? 0 : Convert.ToInt32(address.Substring(name.Length), relay ? 10 : McTypes[index].FromBase);
+                if (index < 0 || relay && number % 100 > 15)
                 {
                     result.Message = "不支持的地址: " + address;
                     return result;
                 }
-                int number = Convert.ToInt32(address.Substring(name.Length), index == 1 || index == 2 ? 16 : 10);
-                if (index > 2)
-                {
-                    if (number % 100 > 15)
-                    {
-                        result.Message = "不支持的地址: " + address;
-                        return result;
-                    }
-                    number = number / 100 * 16 + number % 100;
-                }
-                result.Content1 = types[index];
-                result.Content2 = number;
+                result.Content1 = McTypes[index];
+                result.Content2 = relay ? number / 100 * 16 + number % 100 : number;
                 result.IsSuccess = true;
             }
             catch (Exception ex)
