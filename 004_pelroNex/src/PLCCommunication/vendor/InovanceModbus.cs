@@ -290,7 +290,7 @@ namespace pelroNex
             {
                 switch (vartype)
                 {
-                    case DataType.Bool: if (address.Contains(".")) result.IsSuccess = WriteBoolReg(address, value.ToString() == "true" || value.ToString().ToLower() == "on", SlaveID).IsSuccess; else result.IsSuccess = Write(address, value.ToString() == "true" || value.ToString().ToLower() == "on", SlaveID).IsSuccess; break;
+                    case DataType.Bool: if (address.Contains(".")) result.IsSuccess = WriteBoolReg(address, value.ToString() == "1" || value.ToString().ToLower() == "true" || value.ToString().ToLower() == "on", SlaveID).IsSuccess; else result.IsSuccess = Write(address, value.ToString() == "1" || value.ToString().ToLower() == "true" || value.ToString().ToLower() == "on", SlaveID).IsSuccess; break;
                     case DataType.Byte: result.IsSuccess = Write(address, new byte[] { Convert.ToByte(value) }, SlaveID).IsSuccess; break;
                     case DataType.Short: result.IsSuccess = Write(address, Convert.ToInt16(value), SlaveID).IsSuccess; break;
                     case DataType.Int: result.IsSuccess = Write(address, Convert.ToInt32(value), SlaveID).IsSuccess; break;
@@ -820,8 +820,21 @@ namespace pelroNex
                         }
                     }
                     break;
-                default:
+                case "d":
+                    if (GetStartAddress(address.Substring(1), InovanceDataType.D.FromBase, out tmp))
+                    {
+                        result.Content1 = (int)RegisterOffset.D + tmp;
+                        result.Content2 = false;
+                    }
+                    else
+                    {
+                        result.Message = StringResources.InovanceAddressException;
+                        return result;
+                    }
                     break;
+                default:
+                    result.Message = StringResources.InovanceAddressException;
+                    return result;
             }
             result.IsSuccess = true;
             return result;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using pelroNex.Common;
+using DeltaModbusDataType = pelroNex.InovanceDataType;
 
 namespace pelroNex
 {
@@ -10,6 +11,10 @@ namespace pelroNex
     /// </summary>
     public class DeltaModbusUdp : ModbusUdp
     {
+        public DeltaModbusUdp(string ipAddress, int port, DataFormat dataFormat = DataFormat.ABCD) : base(ipAddress, port, dataFormat)
+        {
+        }
+
         /// <summary>
         /// 台达modbus的PLC地址
         /// 例如：D1000  M20  Y10
@@ -146,7 +151,7 @@ namespace pelroNex
             if (read.IsSuccess)
             {
                 // 提取对象
-                value = IntLib.GetIntFromByteArray(read.Content,0, DataFormat.ABCD);
+                value = IntLib.GetIntFromByteArray(read.Content,0, DataFormat);
             }
             return read.IsSuccess;
         }
@@ -159,7 +164,7 @@ namespace pelroNex
             if (read.IsSuccess)
             {
                 // 提取对象
-                value = UIntLib.GetUIntFromByteArray(read.Content,0, DataFormat.ABCD);
+                value = UIntLib.GetUIntFromByteArray(read.Content,0, DataFormat);
             }
             return read.IsSuccess;
         }
@@ -172,7 +177,7 @@ namespace pelroNex
             if (read.IsSuccess)
             {
                 // 提取对象
-                value = FloatLib.GetFloatFromByteArray(read.Content,0, DataFormat.ABCD);
+                value = FloatLib.GetFloatFromByteArray(read.Content,0, DataFormat);
             }
             return read.IsSuccess;
         }
@@ -184,7 +189,7 @@ namespace pelroNex
             if (read.IsSuccess)
             {
                 // 提取对象
-                value = LongLib.GetLongFromByteArray(read.Content,0, DataFormat.ABCD);
+                value = LongLib.GetLongFromByteArray(read.Content,0, DataFormat);
             }
             return read.IsSuccess;
         }
@@ -196,7 +201,7 @@ namespace pelroNex
             if (read.IsSuccess)
             {
                 // 提取对象
-                value = ULongLib.GetULongFromByteArray(read.Content,0, DataFormat.ABCD);
+                value = ULongLib.GetULongFromByteArray(read.Content,0, DataFormat);
             }
             return read.IsSuccess;
         }
@@ -208,7 +213,7 @@ namespace pelroNex
             if (read.IsSuccess)
             {
                 // 提取对象
-                value = DoubleLib.GetDoubleFromByteArray(read.Content,0, DataFormat.ABCD);
+                value = DoubleLib.GetDoubleFromByteArray(read.Content,0, DataFormat);
             }
             return read.IsSuccess;
         }
@@ -634,7 +639,8 @@ namespace pelroNex
                     }
                     break;
                 default:
-                    break;
+                    result.Message = "起始地址不合法";
+                    return result;
             }
 
             result.IsSuccess = true;

@@ -643,7 +643,7 @@ namespace pelroNex
         /// <param name="response">反馈报文</param>
         /// <returns>是否成功</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool SendAndReceive(byte[] SendByte, ref byte[] response)
+        internal bool SendAndReceive(byte[] SendByte, ref byte[] response)
         {
             InteractiveLock.Enter();
             byte[] result = new byte[1024];
