@@ -1,5 +1,6 @@
 // Stands in for a Modbus PLC (slave): keeps coils, discrete inputs, holding and input registers and answers
-// function codes 1-6, 15 and 16 from them over Modbus TCP, TCP frames over UDP, and Modbus ASCII over TCP, UDP or a pty.
+// function codes 1-6, 15 and 16 from them over Modbus TCP, TCP frames over UDP, Modbus ASCII over TCP, UDP or a pty,
+// and Modbus RTU on a pty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,7 @@ namespace Devices
 {
     public sealed class ModbusDevice : IDisposable
     {
-        /// <summary>How frames are cut from a byte stream and answered; one per wire format (MBAP, ASCII; RTU can be added).</summary>
+        /// <summary>How frames are cut from a byte stream and answered; one per wire format (MBAP, ASCII, RTU).</summary>
         public sealed class Framing
         {
             /// <summary>Length of the first whole frame in buf[0..n), or 0 while it is incomplete.</summary>
@@ -53,6 +54,38 @@ namespace Devices
                 return Encoding.ASCII.GetBytes(":" + BitConverter.ToString(reply).Replace("-", "") + "\r\n");
             }
         };
+
+        /// <summary>Modbus RTU: unit + PDU + CRC-16 (poly 0xA001, low byte first); the length follows from the function code.</summary>
+        public static readonly Framing Rtu = new Framing
+        {
+            FrameLength = (b, n) =>
+            {
+                if (n < 2) return 0;
+                int len = b[1] == 15 || b[1] == 16 ? (n < 7 ? 0 : 9 + b[6]) : b[1] <= 6 ? 8 : n;
+                return len <= n ? len : 0;
+            },
+            Answer = (d, f) =>
+            {
+                if (f.Length < 4 || Crc(f, f.Length) != 0) return null;
+                byte[] pdu = d.Answer(f[0], f.Skip(1).Take(f.Length - 3).ToArray());
+                if (pdu == null) return null;
+                byte[] reply = new[] { f[0] }.Concat(pdu).ToArray();
+                ushort crc = Crc(reply, reply.Length);
+                return reply.Concat(new[] { (byte)crc, (byte)(crc >> 8) }).ToArray();
+            }
+        };
+
+        /// <summary>CRC-16/Modbus; over a frame that ends with its own CRC (low byte first) it is 0.</summary>
+        static ushort Crc(byte[] b, int n)
+        {
+            ushort crc = 0xFFFF;
+            for (int i = 0; i < n; i++)
+            {
+                crc ^= b[i];
+                for (int j = 0; j < 8; j++) crc = (ushort)((crc & 1) != 0 ? crc >> 1 ^ 0xA001 : crc >> 1);
+            }
+            return crc;
+        }
 
         static byte Lrc(byte[] b, int n)
         {
@@ -228,7 +261,7 @@ namespace Devices
             lock (open) foreach (var d in open) d.Dispose();
         }
 
-        /// <summary>Command line: modbus [tcp=PORT] [udp=PORT] [ascii-tcp=PORT] [ascii-udp=PORT] [ascii-pty] [unit=N]</summary>
+        /// <summary>Command line: modbus [tcp=PORT] [udp=PORT] [ascii-tcp=PORT] [ascii-udp=PORT] [ascii-pty] [rtu-pty] [unit=N]</summary>
         public static int Run(string[] args)
         {
             var device = new ModbusDevice();
@@ -245,9 +278,10 @@ namespace Devices
                     case "ascii-tcp": Console.WriteLine("ascii-tcp 127.0.0.1:" + device.ServeTcp(Ascii, port)); break;
                     case "ascii-udp": Console.WriteLine("ascii-udp 127.0.0.1:" + device.ServeUdp(Ascii, port)); break;
                     case "ascii-pty": Console.WriteLine("ascii-pty " + device.ServePty(Ascii)); break;
+                    case "rtu-pty": Console.WriteLine("rtu-pty " + device.ServePty(Rtu)); break;
                     case "unit": break;
                     default:
-                        Console.Error.WriteLine("usage: mono Devices.exe modbus [tcp=PORT] [udp=PORT] [ascii-tcp=PORT] [ascii-udp=PORT] [ascii-pty] [unit=N]");
+                        Console.Error.WriteLine("usage: mono Devices.exe modbus [tcp=PORT] [udp=PORT] [ascii-tcp=PORT] [ascii-udp=PORT] [ascii-pty] [rtu-pty] [unit=N]");
                         return 2;
                 }
             }
