@@ -11,6 +11,9 @@ namespace pelroNex
     /// </summary>
     public class DeltaModbusUdp : ModbusUdp
     {
+        /// <summary>
+        /// 实例化一个台达Modbus Udp对象
+        /// </summary>
         public DeltaModbusUdp(string ipAddress, int port, DataFormat dataFormat = DataFormat.ABCD) : base(ipAddress, port, dataFormat)
         {
         }
