@@ -9,6 +9,7 @@ namespace Devices
         {
             switch (args.Length > 0 ? args[0] : "")
             {
+                case "bms": return BmsDevice.Run(args);
                 default:
                     Console.Error.WriteLine("usage: mono Devices.exe <device> [options]   (README: Stand-ins)");
                     return 2;
