@@ -102,6 +102,9 @@ namespace selrovo.cn.BMSPro {
             this.panel_workare.AutoScroll = true;
             this.panel_workare.AutoScroll = true;//添加滚动条
             Intervening_Variable.lb_state = label2;
+            Intervening_Variable.uCProcessLine = new HZH_Controls.Controls.UCProcessLine();
+            Intervening_Variable.uCProcessLine.SetBounds(11, 608, 150, 8);
+            this.Controls.Add(Intervening_Variable.uCProcessLine);
         }
         //控件应用资源
         private void ApplyResource() {

@@ -247,7 +247,8 @@ namespace selrovo.cn.BMSPro
                 {
                     int count = com_serialport.BytesToRead;
                     byte[] buf = new byte[count];
-                    com_serialport.Read(buf, 0, count);
+                    if (count > 0)
+                        com_serialport.Read(buf, 0, count);
                 }
             }
             catch (Exception)
@@ -295,7 +296,7 @@ namespace selrovo.cn.BMSPro
                 {
                     int count = com_serialport.BytesToRead;
                     byte[] buf = new byte[count];
-                    if (com_serialport.Read(buf, 0, count) != 0)
+                    if (count > 0 && com_serialport.Read(buf, 0, count) != 0)
                     {
                         if (buf.Length >= 6 && !(buf.Length < buf[3]))
                         {

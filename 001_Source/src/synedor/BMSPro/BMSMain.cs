@@ -586,7 +586,7 @@ namespace selrovo.cn.BMSPro
                 Thread.Sleep(SleepTime);
                 int toDo = Intervening_Variable.com_serialport.BytesToRead;
                 byte[] buf_Result = new byte[toDo];
-                if (Intervening_Variable.com_serialport.Read(buf_Result, 0, toDo) != 0)
+                if (toDo > 0 && Intervening_Variable.com_serialport.Read(buf_Result, 0, toDo) != 0)
                 {
                     if (buf_Result[0] == 235)
                     {
@@ -1197,7 +1197,7 @@ namespace selrovo.cn.BMSPro
                             Intervening_Variable.cell_number = temp_rev[6];
                             Intervening_Variable.Pack_type = temp_rev[12];
                             cell_number = temp_rev[6];
-                            if (!isPower)
+                            if (celvg.Count != temp_rev[6])
                             {
                                 AddCellVoltage(temp_rev[6]);
                             }
@@ -1320,11 +1320,11 @@ namespace selrovo.cn.BMSPro
                             }
                             if (Intervening_Variable.IsChinese)
                             {
-                                label13.Text = msg[5] + " 分钟";
+                                label13.Text = msg[5];
                             }
                             else
                             {
-                                label13.Text = msg[5] + " min";
+                                label13.Text = msg[5];
                             }
                             /**
                             * 充电剩余时间和放电剩余时间，单位分钟； FF FF表示充电饱和或没有在充放电
@@ -1362,11 +1362,11 @@ namespace selrovo.cn.BMSPro
                             }
                             if (Intervening_Variable.IsChinese)
                             {
-                                label11.Text = msg[4] + " 分钟";
+                                label11.Text = msg[4];
                             }
                             else
                             {
-                                label11.Text = msg[4] + " min";
+                                label11.Text = msg[4];
                             }
                             if (temp_rev[34] == 255 && temp_rev[35] == 255)
                             {
@@ -1451,7 +1451,7 @@ namespace selrovo.cn.BMSPro
                             label6_soc_k.Text = sf + "%";
                             msg[3] = "";
                             msg[15] = (float)totalVoltage / 1000 + "";
-                            msg[17] = totalVoltage / temp_rev[6] / 1000f + "";
+                            msg[17] = totalVoltage / 1000f / temp_rev[6] + "";
                             msg[18] = max_voltage + "";
                             msg[19] = min_voltage + "";
                             if (!(LastVaToatl > 0))
@@ -1866,7 +1866,7 @@ namespace selrovo.cn.BMSPro
                             }
 
 
-                            if ((WarningStatus4) == 0x08)
+                            else if ((WarningStatus4) == 0x08)
                             {
                                 msg[0] = "  " + (++msgIndex);
                                 if (Intervening_Variable.IsChinese)
@@ -2283,7 +2283,7 @@ namespace selrovo.cn.BMSPro
                                 AddData();
                             }
 
-                            if ((ds_ch_byte[0] & 0x1) == 1)
+                            if ((ds_ch_byte[0] & 0x3) == 1)
                             {
                                 msg[0] = "  " + (++msgIndex);
                                 if (Intervening_Variable.IsChinese)
@@ -2298,7 +2298,7 @@ namespace selrovo.cn.BMSPro
                                 }
                                 AddData();
                             }
-                            else if ((ds_ch_byte[0] & 0x2) == 2)
+                            else if ((ds_ch_byte[0] & 0x3) == 2)
                             {
                                 msg[0] = "  " + (++msgIndex);
                                 if (Intervening_Variable.IsChinese)
@@ -2345,7 +2345,7 @@ namespace selrovo.cn.BMSPro
                             }
 
 
-                            if ((temp_rev[11] & 0X10) == 0X10)
+                            if ((temp_rev[11] & 0X13) == 0X10)
                             {
                                 msg[0] = "  " + (++msgIndex);
                                 if (Intervening_Variable.IsChinese)
@@ -2708,6 +2708,7 @@ namespace selrovo.cn.BMSPro
                 //正常值为8
                 int fnum = 8;
                 pnl_Voltage.Controls.Clear();
+                celvg.Clear();
                 int fmax = Count / fnum == 0 ? Count / fnum : Count / fnum + 1;
                 for (int j = 0; j < fmax; j++)
                 {
