@@ -25,6 +25,7 @@ namespace Devices
         TimeSpan clockOffset = TimeSpan.Zero;
         public DateTime Clock => DateTime.Now + clockOffset;
         public bool ClockSet { get; private set; }
+        public byte[] LastRequest { get; private set; }
 
         static readonly int[] AlarmBytes = { 8, 9, 10, 11, 13, 40, 41, 42, 43, 47, 48, 49, 50, 51, 52, 53, 54, 55, 56, 57, 58, 59, 60 };
         readonly object gate = new object();
@@ -38,6 +39,7 @@ namespace Devices
             if (req.Length < 8 || req[req.Length - 1] != 0xF5) return null;
             lock (gate)
             {
+                LastRequest = req;
                 if (req[5] == 0x1D) return StatusFrame(req[1]);
                 if (req[5] == 0x71 && req.Length >= 16)
                 {
