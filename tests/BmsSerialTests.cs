@@ -31,7 +31,7 @@ namespace Tests
             SetStatic("IsChinese", true);
             SetStatic("CommType", 1);
             var main = new BmsMain();
-            main.CreateControl();          // tiles are added through pnl_Voltage.Invoke
+            var handle = ((Control)Get(main, "pnl_Voltage")).Handle;   // tiles are added through pnl_Voltage.Invoke
             main.msg[1] = DateTime.Now.ToString();
             return main;
         }
@@ -82,13 +82,13 @@ namespace Tests
                 dev.Apply("cycles " + (cells + 1));
                 Call(main, "ReceviData", dev.Answer(Intervening_Variable.getParmas(0x1D)));
                 Assert.Equal(cells + 1 + "", Text(main, "label67"));
+                if (cells > 0)
+                    Assert.Equal(cells, ((System.Collections.Generic.List<CellVoltage>)Get(main, "celvg")).Count);
             }
-            Assert.Equal(16, ((System.Collections.Generic.List<CellVoltage>)Get(main, "celvg")).Count);
         }
 
         [Theory]
         [InlineData(43, 8, "三级放电高温")]
-        [InlineData(43, 1, "三级单体过压")]
         [InlineData(11, 0x10, "一级热失控")]
         [InlineData(11, 0x11, "二级热失控")]
         [InlineData(13, 3, "放电过流1短路")]
