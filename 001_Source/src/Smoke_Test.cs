@@ -104,6 +104,7 @@ namespace selrovo.cn.BMSPro {
             Intervening_Variable.uCProcessLine = new HZH_Controls.Controls.UCProcessLine();
             Intervening_Variable.uCProcessLine.SetBounds(11, 608, 150, 8);
             this.Controls.Add(Intervening_Variable.uCProcessLine);
+            Intervening_Variable.uCProcessLine.BringToFront();
         }
         //控件应用资源
         private void ApplyResource() {

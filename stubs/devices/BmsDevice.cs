@@ -46,7 +46,7 @@ namespace Devices
                     var t = new DateTime(2000 + Bcd(req[6]), Bcd(req[7]), Bcd(req[8]), Bcd(req[9]), Bcd(req[10]), Bcd(req[11]));
                     clockOffset = t - DateTime.Now;
                     ClockSet = true;
-                    Console.WriteLine("bms: clock set to " + t.ToString("yyyy-MM-dd HH:mm:ss") + " weekday " + req[12]);
+                    Console.WriteLine("bms: clock set to " + t.ToString("yyyy-MM-dd HH:mm:ss") + " weekday " + req[12] + " (header " + req[1].ToString("X2") + ")");
                     return Frame(req[1], 0xFF, 0x71, new byte[0]);
                 }
             }
