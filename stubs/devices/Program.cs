@@ -10,7 +10,9 @@ namespace Devices
             switch (args.Length > 0 ? args[0] : "")
             {
                 case "bms": return BmsDevice.Run(args);
+                case "mc": return McDevice.Run(args);
                 case "modbus": return ModbusDevice.Run(args);
+                case "keyence": return KeyenceDevice.Run(args);
                 default:
                     Console.Error.WriteLine("usage: mono Devices.exe <device> [options]   (README: Stand-ins)");
                     return 2;
