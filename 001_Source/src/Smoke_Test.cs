@@ -190,6 +190,7 @@ namespace selrovo.cn.BMSPro {
 
             if (Intervening_Variable.bmsMain == null) {
                 Intervening_Variable.bmsMain = new BmsMain();
+                Intervening_Variable.mianForm = Intervening_Variable.bmsMain;
                 Intervening_Variable.bmsMain.TopLevel = false;
                 Intervening_Variable.bmsMain.Dock = System.Windows.Forms.DockStyle.Fill;
                 this.panel_workare.Controls.Add(Intervening_Variable.bmsMain);
@@ -646,7 +647,7 @@ namespace selrovo.cn.BMSPro {
                     Intervening_Variable.com_serialport.Close();
                 }
             }
-            string processName = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
+            string processName = System.Windows.Forms.Application.ExecutablePath;
             System.Diagnostics.Process.Start(processName);
             System.Environment.Exit(0);  // 杀死后不再显示进程兼不会去执行后面所有代码   Environment.Exit(0)和Application.Exit()还区别就是，Environment.Exit(0)它强行关闭程序，而使用Application.Exit()关闭程序，如果程序事件循环了，则不会立即关闭，并且可以取消关闭处理。
         }
@@ -824,12 +825,14 @@ namespace selrovo.cn.BMSPro {
             this.tsm_Chinese.Name = "tsm_Chinese";
             this.tsm_Chinese.Size = new System.Drawing.Size(124, 22);
             this.tsm_Chinese.Text = "简体中文";
+            this.tsm_Chinese.Click += new System.EventHandler(this.tsm_Chinese_Click);
             // 
             // tsm_English
             // 
             this.tsm_English.Name = "tsm_English";
             this.tsm_English.Size = new System.Drawing.Size(124, 22);
             this.tsm_English.Text = "English";
+            this.tsm_English.Click += new System.EventHandler(this.tsm_English_Click);
             // 
             // toolStripMenuItem13
             // 

@@ -525,7 +525,7 @@ namespace selrovo.cn.BMSPro
         /// <summary>
         /// 中文状态标识
         /// </summary>
-        public static bool IsChinese { get; internal set; }
+        public static bool IsChinese { get => CommonMethods.myLang == Language.Chinese; internal set => CommonMethods.myLang = value ? Language.Chinese : Language.English; }
 
         public static int CommType { get; internal set; }
         public static void SendData(byte[] buf)

@@ -11,7 +11,7 @@ namespace selrovo.cn.BMSPro
     public partial class Manager : Form
     {
         string SystemPath = Application.StartupPath + @"\Settings\System.ini";
-        System.ComponentModel.ComponentResourceManager resources = new ComponentResourceManager(typeof(FrmCommSet));
+        System.ComponentModel.ComponentResourceManager resources = new ComponentResourceManager(typeof(Manager));
 
         public Manager()
         {
