@@ -39,7 +39,7 @@ namespace HZH_Controls.Forms
     /// <summary>Modal message dialog with an OK button.</summary>
     public class FrmDialog : Form
     {
-        public Label lblMsg = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
+        private readonly Label lblMsg = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
 
         private FrmDialog(string strMessage, string strTitle)
         {
