@@ -9,6 +9,7 @@ namespace Devices
         {
             switch (args.Length > 0 ? args[0] : "")
             {
+                case "bms": return BmsDevice.Run(args);
                 case "mc": return McDevice.Run(args);
                 case "modbus": return ModbusDevice.Run(args);
                 case "keyence": return KeyenceDevice.Run(args);
