@@ -46,6 +46,7 @@ namespace Tests
             string dir = Path.Combine(Application.StartupPath, "Settings");
             Directory.CreateDirectory(dir);
             File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Settings", "Settings.xml"), Path.Combine(dir, "Settings.xml"), true);
+            Intervening_Variable.com_serialport = null; // a fresh start: no port left open by an earlier test
             BmsTabar tabar = new BmsTabar();
             tabar.Show();
             return tabar;
