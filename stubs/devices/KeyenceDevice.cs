@@ -8,14 +8,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
 namespace Devices
 {
-    public sealed class KeyenceDevice : IDisposable
+    public sealed class KeyenceDevice : DeviceHost
     {
         sealed class Area
         {
@@ -32,8 +30,6 @@ namespace Devices
             ["CM"] = new Area(), ["VM"] = new Area(), ["W"] = new Area { Hex = true },
         };
         readonly object sync = new object();
-        readonly List<IDisposable> open = new List<IDisposable>();
-        volatile bool closed;
 
         /// <summary>RUN (true) or PROGRAM mode.</summary>
         public bool Running { get; set; } = true;
@@ -148,34 +144,13 @@ namespace Devices
         }
 
         /// <summary>Serves the upper link on a TCP port of 127.0.0.1 (0 = a free one); returns the port.</summary>
-        public int ServeTcp(int port = 0)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            Track(listener.Server);
-            Background(() =>
-            {
-                while (!closed)
-                {
-                    Socket client = listener.AcceptSocket();
-                    Track(client);
-                    Background(() => ServeStream(buf => client.Receive(buf), reply => client.Send(reply)));
-                }
-            });
-            return ((IPEndPoint)listener.LocalEndpoint).Port;
-        }
+        public int ServeTcp(int port = 0) => ServeTcp(ServeStream, port);
 
         /// <summary>Serves the upper link on a new pseudo-terminal; returns the path the client opens as its serial port.</summary>
-        public string ServePty()
-        {
-            var pty = new Pty();
-            Track(pty);
-            Background(() => ServeStream(buf => pty.Read(buf, 100), pty.Write, true));
-            return pty.SlaveName;
-        }
+        public string ServePty() => ServePty(ServeStream);
 
         // cuts commands at CR (a LF is dropped) and writes each reply with CR LF in one piece
-        void ServeStream(Func<byte[], int> read, Action<byte[]> write, bool idleOk = false)
+        void ServeStream(Func<byte[], int> read, Action<byte[]> write, bool idleOk)
         {
             var line = new StringBuilder();
             byte[] chunk = new byte[4096];
@@ -200,22 +175,6 @@ namespace Devices
                     if (reply != null) write(Encoding.ASCII.GetBytes(reply + "\r\n"));
                 }
             }
-        }
-
-        void Track(IDisposable d)
-        {
-            lock (open) open.Add(d);
-        }
-
-        void Background(Action body)
-        {
-            new Thread(() => { try { body(); } catch (Exception) { } }) { IsBackground = true }.Start();
-        }
-
-        public void Dispose()
-        {
-            closed = true;
-            lock (open) foreach (var d in open) d.Dispose();
         }
 
         /// <summary>Command line: keyence [tcp=PORT] [pty] [station=N]</summary>

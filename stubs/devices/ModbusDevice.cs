@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace Devices
 {
-    public sealed class ModbusDevice : IDisposable
+    public sealed class ModbusDevice : DeviceHost
     {
         /// <summary>How frames are cut from a byte stream and answered; one per wire format (MBAP, ASCII, RTU).</summary>
         public sealed class Framing
@@ -103,8 +103,6 @@ namespace Devices
         public byte Unit { get; set; } = 1;
 
         readonly object sync = new object();
-        readonly List<IDisposable> open = new List<IDisposable>();
-        volatile bool closed;
 
         /// <summary>Answers one request PDU (function code + data) for the given unit; null when it is not addressed.</summary>
         public byte[] Answer(byte unit, byte[] pdu)
@@ -172,22 +170,7 @@ namespace Devices
         }
 
         /// <summary>Serves the framing on a TCP port of 127.0.0.1 (0 = a free one); returns the port.</summary>
-        public int ServeTcp(Framing framing, int port = 0)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            Track(listener.Server);
-            Background(() =>
-            {
-                while (!closed)
-                {
-                    Socket client = listener.AcceptSocket();
-                    Track(client);
-                    Background(() => ServeStream(framing, buf => client.Receive(buf), reply => client.Send(reply)));
-                }
-            });
-            return ((IPEndPoint)listener.LocalEndpoint).Port;
-        }
+        public int ServeTcp(Framing framing, int port = 0) => ServeTcp((read, write, idleOk) => ServeStream(framing, read, write, idleOk), port);
 
         /// <summary>Serves the framing on a UDP port of 127.0.0.1, one frame per datagram; returns the port.</summary>
         public int ServeUdp(Framing framing, int port = 0)
@@ -210,16 +193,10 @@ namespace Devices
         }
 
         /// <summary>Serves the framing on a new pseudo-terminal; returns the path the client opens as its serial port.</summary>
-        public string ServePty(Framing framing)
-        {
-            var pty = new Pty();
-            Track(pty);
-            Background(() => ServeStream(framing, buf => pty.Read(buf, 100), pty.Write, true));
-            return pty.SlaveName;
-        }
+        public string ServePty(Framing framing) => ServePty((read, write, idleOk) => ServeStream(framing, read, write, idleOk));
 
         /// <summary>Cuts frames from a stream and writes each reply in one piece; a read of 0 ends a socket, a pty just idles.</summary>
-        void ServeStream(Framing framing, Func<byte[], int> read, Action<byte[]> write, bool idleOk = false)
+        void ServeStream(Framing framing, Func<byte[], int> read, Action<byte[]> write, bool idleOk)
         {
             byte[] buf = new byte[4096], chunk = new byte[4096];
             int n = 0;
@@ -243,22 +220,6 @@ namespace Devices
                     if (reply != null) write(reply);
                 }
             }
-        }
-
-        void Track(IDisposable d)
-        {
-            lock (open) open.Add(d);
-        }
-
-        void Background(Action body)
-        {
-            new Thread(() => { try { body(); } catch (Exception) { } }) { IsBackground = true }.Start();
-        }
-
-        public void Dispose()
-        {
-            closed = true;
-            lock (open) foreach (var d in open) d.Dispose();
         }
 
         /// <summary>Command line: modbus [tcp=PORT] [udp=PORT] [ascii-tcp=PORT] [ascii-udp=PORT] [ascii-pty] [rtu-pty] [unit=N]</summary>
