@@ -12,27 +12,11 @@ using Xunit;
 namespace Tests
 {
     /// <summary>ModbusRtu runs the Modbus client jobs with RTU frames on a pty.</summary>
-    public class ModbusRtuTests : ModbusClientTests
+    public class ModbusRtuTests : ModbusAsciiTests
     {
-        readonly ModbusRtu client = new ModbusRtu { SleepTime = 20, ReceiveTimeOut = 1000 };
-
-        public ModbusRtuTests()
+        public ModbusRtuTests() : base(new ModbusRtu(), ModbusDevice.Rtu)
         {
-            Assert.True(client.Connect(9600, Device.ServePty(ModbusDevice.Rtu), 8, Parity.None, StopBits.One));
         }
-
-        public override void Dispose()
-        {
-            client.DisConnect();
-            base.Dispose();
-        }
-
-        protected override MelrotroResult Write(string a, string v, DataType t) => client.Write(1, a, v, t);
-        protected override byte[] ReadOutputStatus(int a, int n) => client.ReadOutputStatus(1, a, n);
-        protected override byte[] ReadInputStatus(int a, int n) => client.ReadInputStatus(1, a, n);
-        protected override byte[] ReadKeepReg(int a, int n) => client.ReadKeepReg(1, a, n);
-        protected override byte[] ReadInputReg(int a, int n) => client.ReadInputReg(1, a, n);
-        protected override bool ForceMultiCoil(int a, bool[] v) => client.ForceMultiCoil(1, a, v);
     }
 
     /// <summary>Inovance over Modbus RTU on a pty, Delta over Modbus TCP and UDP, each against the Modbus device stand-in.</summary>

@@ -163,11 +163,19 @@ namespace Tests
 
     public class ModbusAsciiTests : ModbusClientTests
     {
-        readonly ModbusAscii client = new ModbusAscii { SleepTime = 20, ReceiveTimeOut = 1000 };
+        readonly ModbusAscii client;
 
-        public ModbusAsciiTests()
+        public ModbusAsciiTests() : this(new ModbusAscii(), ModbusDevice.Ascii)
         {
-            Assert.True(client.Connect(9600, Device.ServePty(ModbusDevice.Ascii), 8, Parity.None, StopBits.One));
+        }
+
+        /// <summary>ModbusRtu (RTU frames with CRC-16) has ModbusAscii's API: the same jobs run through it.</summary>
+        protected ModbusAsciiTests(ModbusAscii client, ModbusDevice.Framing framing)
+        {
+            this.client = client;
+            client.SleepTime = 20;
+            client.ReceiveTimeOut = 1000;
+            Assert.True(client.Connect(9600, Device.ServePty(framing), 8, Parity.None, StopBits.One));
         }
 
         public override void Dispose()
