@@ -11,7 +11,7 @@ using static Tests.BmsSerialTests;
 namespace Tests
 {
     // BMS Pro over CAN (setting Type 2): CanUtil and the zlgcan stand-in against the BMS stand-in's CAN link
-    [Collection("BMS Pro")]
+    [Collection("BmsApp")]
     public class BmsCanTests
     {
         [Fact]

@@ -10,11 +10,8 @@ using Xunit;
 
 namespace Tests
 {
-    [CollectionDefinition("BMS Pro", DisableParallelization = true)]
-    public class BmsProCollection { }
-
     // BMS Pro's 0x1D poll, its display and the 0x71 clock frame, against the BMS stand-in on a pseudo-terminal
-    [Collection("BMS Pro")]
+    [Collection("BmsApp")]
     public class BmsSerialTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

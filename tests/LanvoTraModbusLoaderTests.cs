@@ -119,18 +119,10 @@ namespace Tests
             foreach (string k in keys) Assert.Equal(k + "=" + Expected(d, k, name), Get(o, k));
         }
 
+        public static IEnumerable<object[]> Loaders => Dialects.Keys.Select(k => new object[] { k });
+
         [Theory]
-        [InlineData("ModbusRTU")]
-        [InlineData("ModbusTCP")]
-        [InlineData("ModbusASCII")]
-        [InlineData("ModbusUDP")]
-        [InlineData("ModbusRTUOverTCP")]
-        [InlineData("ModbusRTUOverUDP")]
-        [InlineData("ModbusASCIIOverTCP")]
-        [InlineData("ModbusASCIIOverUDP")]
-        [InlineData("ModbusTCPServer")]
-        [InlineData("OPCUAServer")]
-        [InlineData("MQTTClient")]
+        [MemberData(nameof(Loaders))]
         public void LoaderReadsItsDevicesGroupsAndVariables(string loader)
         {
             Dialect d = Dialects[loader];
@@ -160,17 +152,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("ModbusRTU")]
-        [InlineData("ModbusTCP")]
-        [InlineData("ModbusASCII")]
-        [InlineData("ModbusUDP")]
-        [InlineData("ModbusRTUOverTCP")]
-        [InlineData("ModbusRTUOverUDP")]
-        [InlineData("ModbusASCIIOverTCP")]
-        [InlineData("ModbusASCIIOverUDP")]
-        [InlineData("ModbusTCPServer")]
-        [InlineData("OPCUAServer")]
-        [InlineData("MQTTClient")]
+        [MemberData(nameof(Loaders))]
         public void UnparsableAttributeRaises(string loader)
         {
             Dialect d = Dialects[loader];

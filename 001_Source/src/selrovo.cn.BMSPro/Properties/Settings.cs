@@ -3,7 +3,7 @@ using System.Configuration;
 namespace selrovo.cn.BMSPro.Properties
 {
     /// <summary>
-    /// 用户设置（默认值见 App.config；保存到用户配置）
+    /// 用户设置（默认值见各项的 DefaultSettingValue；保存到用户配置）
     /// </summary>
     public sealed class Settings : ApplicationSettingsBase
     {
