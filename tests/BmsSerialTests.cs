@@ -65,6 +65,13 @@ namespace Tests
                 Call(main, "getDataCmd", (byte)0x1D);
                 Assert.Equal("3.4 V", Text(main, "lab_h"));
                 Assert.Equal("No.2", Text(main, "label12"));
+
+                dev.Apply("cells 6");
+                dev.Apply("cell 6 3280");
+                Call(main, "getDataCmd", (byte)0x1D);
+                Assert.Equal(6, tiles.Count);
+                Assert.Equal(dev.Cells.Sum() / 1000f + " V", Text(main, "lbl_TotalVoltage"));
+                Assert.Equal(new[] { "3.4 V", "No.2", "3.28 V", "No.6" }, new[] { "lab_h", "label12", "label44", "label9" }.Select(l => Text(main, l)));
             }
         }
 
@@ -85,7 +92,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(43, 8, "三级放电高温")]
+        [InlineData(43, 8, "三级放电高温|二级短路")] // both texts of 0x08
         [InlineData(11, 0x10, "一级热失控")]
         [InlineData(11, 0x11, "二级热失控")]
         [InlineData(13, 3, "放电过流1短路")]
@@ -98,7 +105,7 @@ namespace Tests
             dev.Apply("alarm " + at + " " + value);
             var main = NewMain();
             Call(main, "ReceviData", dev.Answer(Intervening_Variable.getParmas(0x1D)));
-            Assert.Equal(text, Text(main, "textBox1").Trim());
+            Assert.Equal(text, Text(main, "textBox1").Trim().Replace(Environment.NewLine + Environment.NewLine, "|"));
         }
 
         [Theory]

@@ -1866,7 +1866,7 @@ namespace selrovo.cn.BMSPro
                             }
 
 
-                            else if ((WarningStatus4) == 0x08)
+                            if ((WarningStatus4) == 0x08)
                             {
                                 msg[0] = "  " + (++msgIndex);
                                 if (Intervening_Variable.IsChinese)
@@ -2709,7 +2709,7 @@ namespace selrovo.cn.BMSPro
                 int fnum = 8;
                 pnl_Voltage.Controls.Clear();
                 celvg.Clear();
-                int fmax = Count / fnum == 0 ? Count / fnum : Count / fnum + 1;
+                int fmax = Count % fnum == 0 ? Count / fnum : Count / fnum + 1;
                 for (int j = 0; j < fmax; j++)
                 {
                     int space_x = 15;
