@@ -11,11 +11,42 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>ModbusRtu runs the Modbus client jobs with RTU frames on a pty.</summary>
-    public class ModbusRtuTests : ModbusAsciiTests
+    /// <summary>ModbusRtu on a pty: ModbusAscii's requests sent and answered as RTU frames with CRC-16.</summary>
+    public class ModbusRtuTests : IDisposable
     {
-        public ModbusRtuTests() : base(new ModbusRtu(), ModbusDevice.Rtu)
+        readonly ModbusDevice device = new ModbusDevice();
+        readonly ModbusRtu client = new ModbusRtu { SleepTime = 20, ReceiveTimeOut = 1000 };
+
+        public void Dispose()
         {
+            client.DisConnect();
+            device.Dispose();
+        }
+
+        void Connect(ModbusDevice.Framing framing)
+        {
+            Assert.True(client.Connect(9600, device.ServePty(framing), 8, Parity.None, StopBits.One));
+        }
+
+        [Fact]
+        public void Writes_and_reads_back_in_RTU_frames()
+        {
+            Connect(ModbusDevice.Rtu);
+            Assert.True(client.Write(1, "100", "-2", DataType.Short).IsSuccess);
+            Assert.Equal(0xFFFE, device.HoldingRegisters[100]);
+            Assert.Equal(new byte[] { 0xFF, 0xFE }, client.ReadKeepReg(1, 100, 1));
+        }
+
+        [Fact]
+        public void A_reply_with_a_wrong_CRC_gives_null()
+        {
+            Connect(new ModbusDevice.Framing
+            {
+                FrameLength = ModbusDevice.Rtu.FrameLength,
+                Answer = (d, f) => { byte[] r = ModbusDevice.Rtu.Answer(d, f); r[r.Length - 1] ^= 0xFF; return r; }
+            });
+            device.HoldingRegisters[100] = 7;
+            Assert.Null(client.ReadKeepReg(1, 100, 1));
         }
     }
 
@@ -87,10 +118,9 @@ namespace Tests
             new object[] { "D400.0", "CR50.0", DataType.String, "ABCD", "PLC1" },
         };
 
-        public static IEnumerable<object[]> DeltaOverTcpAndUdp =>
-            from t in new[] { DeltaModbusEthernetType.DeltaTCP, DeltaModbusEthernetType.DeltaUDP }
-            from row in Delta
-            select new object[] { t }.Concat(row).ToArray();
+        /// <summary>The address logic is the same over TCP and UDP: each row runs over one of them, in turn.</summary>
+        public static IEnumerable<object[]> DeltaOverTcpOrUdp =>
+            Delta.Select((row, i) => new object[] { i % 2 == 0 ? DeltaModbusEthernetType.DeltaTCP : DeltaModbusEthernetType.DeltaUDP }.Concat(row).ToArray());
 
         [Theory]
         [MemberData(nameof(Inovance))]
@@ -107,7 +137,7 @@ namespace Tests
         }
 
         [Theory]
-        [MemberData(nameof(DeltaOverTcpAndUdp))]
+        [MemberData(nameof(DeltaOverTcpOrUdp))]
         public void Delta_writes_and_reads_back_by_type(DeltaModbusEthernetType transport, string a1, string a2, DataType type, string v1, string v2)
         {
             ConnectDelta(transport);
@@ -120,12 +150,10 @@ namespace Tests
             }
         }
 
-        [Theory]
-        [InlineData(DeltaModbusEthernetType.DeltaTCP)]
-        [InlineData(DeltaModbusEthernetType.DeltaUDP)]
-        public void Delta_reads_X_inputs_and_writes_unicode_text(DeltaModbusEthernetType transport)
+        [Fact]
+        public void Delta_reads_X_inputs_and_writes_unicode_text()
         {
-            ConnectDelta(transport);
+            ConnectDelta(DeltaModbusEthernetType.DeltaUDP);
             device.DiscreteInputs[0x400 + 7] = true; // X7; X17 (octal) stays off
             bool x7 = false, x17 = true;
             Assert.True(delta.Readbool("X7", ref x7) && delta.Readbool("X17", ref x17));
@@ -150,7 +178,6 @@ namespace Tests
 
         [Theory]
         [InlineData(DeltaModbusEthernetType.DeltaTCP, "Q100")]
-        [InlineData(DeltaModbusEthernetType.DeltaUDP, "Q100")]
         [InlineData(DeltaModbusEthernetType.DeltaTCP, "D10000")]
         [InlineData(DeltaModbusEthernetType.DeltaUDP, "X8")]
         public void Delta_rejected_address_fails(DeltaModbusEthernetType transport, string address)

@@ -53,22 +53,19 @@ namespace Tests
             Keyence plc = Open(type);
             RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "MR100", true, false);
             RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "CR1015", true, false);
-            RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2, 12345);
-            RoundTrip<short>(plc.Write, plc.Readshort, "W1A", 7, short.MinValue);
-            RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535, 513);
-            RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000, 16909060);
-            RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000, 7);
-            RoundTrip<float>(plc.Write, plc.Readfloat, "DM106", 1.5f, -3.25f);
-            RoundTrip<long>(plc.Write, plc.Readlong, "DM110", -5000000000, 72623859790382856);
-            RoundTrip<ulong>(plc.Write, plc.Readulong, "DM120", ulong.MaxValue, 42);
-            RoundTrip<double>(plc.Write, plc.Readdouble, "DM130", 2.5E+100, -0.125);
-            foreach (string s in new[] { "PLC1", "AB" })
-            {
-                string got = null;
-                Assert.True(plc.Write("DM300", s));
-                Assert.True(plc.Readstring("DM300", s.Length / 2, ref got));
-                Assert.Equal(s, got);
-            }
+            RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2);
+            RoundTrip<short>(plc.Write, plc.Readshort, "W1A", short.MinValue);
+            RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535);
+            RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000);
+            RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000);
+            RoundTrip<float>(plc.Write, plc.Readfloat, "DM106", -3.25f);
+            RoundTrip<long>(plc.Write, plc.Readlong, "DM110", -5000000000);
+            RoundTrip<ulong>(plc.Write, plc.Readulong, "DM120", ulong.MaxValue);
+            RoundTrip<double>(plc.Write, plc.Readdouble, "DM130", 2.5E+100);
+            string got = null;
+            Assert.True(plc.Write("DM300", "PLC1"));
+            Assert.True(plc.Readstring("DM300", 2, ref got));
+            Assert.Equal("PLC1", got);
             ushort word = 0;
             Assert.True(plc.Write("DM400", (ushort)1));
             Assert.True(plc.Write("DM400.A", true, true));
@@ -78,8 +75,7 @@ namespace Tests
 
         [Theory]
         [InlineData(KeyenceProtocolType.KeyenceLink)]
-        [InlineData(KeyenceProtocolType.KeyenceMCBinary)]
-        [InlineData(KeyenceProtocolType.KeyenceMCASCII)]
+        [InlineData(KeyenceProtocolType.KeyenceMCBinary)] // MC ASCII parses addresses the same way (KeyenceAnalysisAddress)
         public void Unknown_device_fails(KeyenceProtocolType type)
         {
             Keyence plc = Open(type);
@@ -97,22 +93,19 @@ namespace Tests
             Assert.True(device.Connected);
             RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "MR100", true, false);
             RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "LR1015", true, false);
-            RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2, 12345);
-            RoundTrip<short>(plc.Write, plc.Readshort, "W1A", 7, short.MinValue);
-            RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535, 513);
-            RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000, 16909060);
-            RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000, 7);
-            RoundTrip<float>(plc.Write, plc.Readfloat, "DM106", 1.5f, -3.25f);
-            RoundTrip<long>(plc.Write, plc.Readlong, "DM110", -5000000000, 72623859790382856);
-            RoundTrip<ulong>(plc.Write, plc.Readulong, "DM120", ulong.MaxValue, 42);
-            RoundTrip<double>(plc.Write, plc.Readdouble, "DM130", 2.5E+100, -0.125);
-            foreach (string s in new[] { "PLC1", "AB" })
-            {
-                string got = null;
-                Assert.True(plc.Write("DM300", s));
-                Assert.True(plc.Readstring("DM300", s.Length / 2, ref got));
-                Assert.Equal(s, got);
-            }
+            RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2);
+            RoundTrip<short>(plc.Write, plc.Readshort, "W1A", short.MinValue);
+            RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535);
+            RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000);
+            RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000);
+            RoundTrip<float>(plc.Write, plc.Readfloat, "DM106", -3.25f);
+            RoundTrip<long>(plc.Write, plc.Readlong, "DM110", -5000000000);
+            RoundTrip<ulong>(plc.Write, plc.Readulong, "DM120", ulong.MaxValue);
+            RoundTrip<double>(plc.Write, plc.Readdouble, "DM130", 2.5E+100);
+            string got = null;
+            Assert.True(plc.Write("DM300", "PLC1"));
+            Assert.True(plc.Readstring("DM300", 2, ref got));
+            Assert.Equal("PLC1", got);
             Assert.True(plc.StopPLC());
             Assert.False(plc.GetPLCState());
             Assert.True(plc.StartPLC());

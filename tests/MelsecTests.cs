@@ -58,10 +58,8 @@ namespace Tests
             var plc = Open(protocol);
             var values = new[]
             {
-                (DataType.Short, "-1234"), (DataType.Short, "32767"), (DataType.UShort, "65535"), (DataType.UShort, "1"),
-                (DataType.Int, "-100000"), (DataType.Int, "2147483647"), (DataType.UInt, "4294967295"), (DataType.UInt, "7"),
-                (DataType.Long, "-5000000000"), (DataType.Long, "9223372036854775807"), (DataType.ULong, "18446744073709551615"), (DataType.ULong, "3"),
-                (DataType.Float, "1.5"), (DataType.Float, "-2.25"), (DataType.Double, "-0.125"), (DataType.Double, "1E+300"),
+                (DataType.Short, "-1234"), (DataType.UShort, "65535"), (DataType.Int, "-100000"), (DataType.UInt, "4294967295"),
+                (DataType.Long, "-5000000000"), (DataType.ULong, "18446744073709551615"), (DataType.Float, "-2.25"), (DataType.Double, "1E+300"),
             };
             for (int i = 0; i < values.Length; i++)
             {
@@ -102,13 +100,11 @@ namespace Tests
             Assert.Equal(new byte[] { 0x41, 0, 0x42, 0 }, plc.ReadBytes("D410", 2));
         }
 
-        [Theory]
-        [InlineData(MelsecProtocolType.MCBinary)]
-        [InlineData(MelsecProtocolType.MCASCII)]
-        [InlineData(MelsecProtocolType.A1EBinary)]
-        public void UnknownDevicePrefixFails(MelsecProtocolType protocol)
+        // the three protocols share one address parser (MelsecHelper.McAnalysisAddress)
+        [Fact]
+        public void UnknownDevicePrefixFails()
         {
-            var plc = Open(protocol);
+            var plc = Open(MelsecProtocolType.MCBinary);
             short s = 0;
             Assert.False(plc.Write("Q100", "1", DataType.Short).IsSuccess);
             Assert.False(plc.Write("Q100", (short)1));

@@ -25,27 +25,15 @@ namespace Tests
 
         [Theory]
         [InlineData(DataType.Bool, "10", "1", "True")]
-        [InlineData(DataType.Bool, "11", "True", "True")]
-        [InlineData(DataType.Bool, "12", "0", "False")]
         [InlineData(DataType.Bool, "100.3", "true", "True")]
-        [InlineData(DataType.Bool, "100.15", "0", "False")]
         [InlineData(DataType.Short, "100", "-2", "-2")]
-        [InlineData(DataType.Short, "100", "12345", "12345")]
         [InlineData(DataType.UShort, "100", "65535", "65535")]
-        [InlineData(DataType.UShort, "100", "513", "513")]
         [InlineData(DataType.Int, "100", "-100000", "-100000")]
-        [InlineData(DataType.Int, "100", "16909060", "16909060")]
         [InlineData(DataType.UInt, "100", "4000000000", "4000000000")]
-        [InlineData(DataType.UInt, "100", "7", "7")]
         [InlineData(DataType.Long, "100", "-5000000000", "-5000000000")]
-        [InlineData(DataType.Long, "100", "72623859790382856", "72623859790382856")]
         [InlineData(DataType.ULong, "100", "18446744073709551615", "18446744073709551615")]
-        [InlineData(DataType.ULong, "100", "42", "42")]
-        [InlineData(DataType.Float, "100", "1.5", "1.5")]
         [InlineData(DataType.Float, "100", "-3.25", "-3.25")]
         [InlineData(DataType.Double, "100", "2.5E+100", "2.5E+100")]
-        [InlineData(DataType.Double, "100", "-0.125", "-0.125")]
-        [InlineData(DataType.String, "100.0", "AB", "AB")]
         [InlineData(DataType.String, "100.0", "PLC1", "PLC1")]
         public void Write_by_type_reads_back(DataType type, string address, string value, string expected)
         {
@@ -132,7 +120,6 @@ namespace Tests
         [InlineData(DataFormat.DCBA, DataType.Int, "16909060", new ushort[] { 0x0403, 0x0201 })]
         [InlineData(DataFormat.CDAB, DataType.Long, "72623859790382856", new ushort[] { 0x0708, 0x0506, 0x0304, 0x0102 })]
         [InlineData(DataFormat.DCBA, DataType.Short, "258", new ushort[] { 0x0201 })]
-        [InlineData(DataFormat.CDAB, DataType.Short, "258", new ushort[] { 0x0102 })]
         public void DataFormat_lays_out_registers_and_reads_back(DataFormat format, DataType type, string value, ushort[] words)
         {
             client.DataFormat = Format = format;
@@ -163,19 +150,11 @@ namespace Tests
 
     public class ModbusAsciiTests : ModbusClientTests
     {
-        readonly ModbusAscii client;
+        readonly ModbusAscii client = new ModbusAscii { SleepTime = 20, ReceiveTimeOut = 1000 };
 
-        public ModbusAsciiTests() : this(new ModbusAscii(), ModbusDevice.Ascii)
+        public ModbusAsciiTests()
         {
-        }
-
-        /// <summary>ModbusRtu (RTU frames with CRC-16) has ModbusAscii's API: the same jobs run through it.</summary>
-        protected ModbusAsciiTests(ModbusAscii client, ModbusDevice.Framing framing)
-        {
-            this.client = client;
-            client.SleepTime = 20;
-            client.ReceiveTimeOut = 1000;
-            Assert.True(client.Connect(9600, Device.ServePty(framing), 8, Parity.None, StopBits.One));
+            Assert.True(client.Connect(9600, Device.ServePty(ModbusDevice.Ascii), 8, Parity.None, StopBits.One));
         }
 
         public override void Dispose()

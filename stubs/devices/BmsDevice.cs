@@ -1,5 +1,5 @@
-// Stand-in for the BMS (battery management board) BMS Pro monitors: keeps the pack's state and answers the
-// 0x1D status poll and the 0x71 clock set (notes/bms-app.md §6) on a pseudo-terminal (serial, RS485 with D6)
+// Stand-in for the BMS (battery management board) BMS Pro monitors: keeps the pack's state, answers the 0x1D
+// status poll from it and sets its clock from a 0x71 frame, on a pseudo-terminal (serial, RS485 with D6)
 // and on the CAN link of the zlgcan stand-in (TCP 127.0.0.1, 13-byte frames: id uint32 LE, len, 8 data bytes).
 using System;
 using System.Collections.Generic;

@@ -21,11 +21,11 @@ namespace lanvoTra.Node.Variable
         {
             Name = "名称";
             Description = "描述";
-            VarAddress = "0";
+            VarAddress = null;
             NodeType = 100;
             NodeHead = "4";
             Type = Int16;
-            Scale = "1";
+            Scale = null;
             VarType = "Int16";
         }
         [System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]

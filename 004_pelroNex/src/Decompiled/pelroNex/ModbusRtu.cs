@@ -3,15 +3,15 @@ using System.Runtime.CompilerServices;
 namespace pelroNex;
 
 /// <summary>
-/// Modbus RTU over a serial port: ModbusAscii's API and requests, sent on the wire as binary RTU frames
-/// (dev fc … CRC16, low byte first) instead of ':' hex LRC CRLF.
+/// 串口Modbus RTU：接口和请求与ModbusAscii相同，报文以二进制RTU帧收发
+/// （站号 功能码 … CRC16，低字节在前），而不是 ':' 十六进制 LRC CRLF
 /// </summary>
 public class ModbusRtu : ModbusAscii
 {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	protected override bool SendAndReceive(byte[] sendByte, ref byte[] response)
 	{
-		// ':' + hex(dev fc … LRC) + CRLF  ->  dev fc … CRC
+		// ':' + 十六进制(站号 功能码 … LRC) + CRLF  ->  站号 功能码 … CRC
 		byte[] core = ByteArrayLib.GetBytesArrayFromASCIIByteArray(ByteArrayLib.GetByteArray(sendByte, 1, sendByte.Length - 5));
 		ByteArray rtu = new ByteArray();
 		rtu.Add(core);
@@ -26,7 +26,7 @@ public class ModbusRtu : ModbusAscii
 		{
 			return false;
 		}
-		// dev fc … CRC  ->  the ASCII frame the base class parses
+		// 站号 功能码 … CRC  ->  基类解析的ASCII报文
 		ByteArray frame = new ByteArray();
 		frame.Add(ByteArrayLib.GetByteArray(reply, 0, reply.Length - 2));
 		frame.Add(LRC(frame.array));

@@ -35,7 +35,6 @@ namespace lanvoTra.Node.Variable
             NodeType = 100;
             NodeHead = "OmronCIP";
             Type = "通用";
-            VarAddress = "";
             Scale = "1";
             Offset = "X";
             VarType = ComplexDataType.Short;

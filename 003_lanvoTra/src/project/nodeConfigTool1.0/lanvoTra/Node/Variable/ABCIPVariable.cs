@@ -60,7 +60,6 @@ namespace lanvoTra.Node.Variable
             NodeType = 100;
             NodeHead = "VAR";
             Type = "Levl";
-            VarAddress = "";
             Scale = "1";
             Offset = "0";
             VarType = ComplexDataType.Int;
