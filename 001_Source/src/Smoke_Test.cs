@@ -525,7 +525,7 @@ namespace selrovo.cn.BMSPro {
             }
             else if (screenWidth == 2560 && screenHeight >= 1500)//27
             {
-                this.Width = screenWidth + 200;
+                this.Width = screenWidth - 200;
             }
             // 计算窗口的居中位置（以工作区为基准）
             int x = (workingArea.Width - this.Width) / 2;
