@@ -341,7 +341,7 @@ namespace selrovo.cn.BMSPro
         public static int CRC8CCITT(byte crcPoly, byte[] data)
         {
             Byte crc = 0x85;
-            Byte[] a = data;
+            Byte[] a = (Byte[])data.Clone();
             Byte data1 = 0x00;//当前字节
             Byte crcbit = 0x00;//当前CRC位
             data1 = (Byte)(a[0] ^ (byte)crc);//获得当前字节与CRC的异或
