@@ -21,7 +21,7 @@ namespace selrovo.cn.BMSPro
         {
             ILog logger = LogManager.GetLogger("Error");
 
-            if (logger.IsInfoEnabled)
+            if (logger.IsErrorEnabled)
             {
                 logger.Error(message, ex);
             }
