@@ -103,6 +103,7 @@ namespace selrovo.cn.BMSPro
                     }
                     else if (childControl.HasChildren)
                     {
+                        resources.ApplyResources(childControl, childControl.Name);
                         ApplyResource(childControl);
                     }
                     else
