@@ -17,7 +17,8 @@ namespace selrovo.cn.BMSHelper
             try
             {
                 path = path.Replace('\\', '/');
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                string dir = Path.GetDirectoryName(path);
+                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
                 List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
                 string line = key + "=" + value;
                 int i = lines.IndexOf("[" + section + "]");
