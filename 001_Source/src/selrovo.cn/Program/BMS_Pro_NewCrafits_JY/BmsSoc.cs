@@ -23,6 +23,7 @@ namespace selrovo.cn.BMSPro
         private static float last_time;
         private static float last_current;
         private static float last_soc;
+        private static readonly DateTime time_origin = DateTime.Now;
 
         int VOLTAGE_SCALE = 1000;
 
@@ -98,7 +99,7 @@ namespace selrovo.cn.BMSPro
 
             DateTime dt = DateTime.Now;
 
-            float current_time = dt.Ticks / 10000000.0f;
+            float current_time = (float)((dt - time_origin).TotalSeconds);
             float t = (current_time - last_time) / 100;
 
             // 积分公式：SOC = last_SOC + (1/C) * ∫i(t) dt
