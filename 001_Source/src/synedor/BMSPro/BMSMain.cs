@@ -197,6 +197,7 @@ namespace selrovo.cn.BMSPro
 
         private bool m_bOpen = false;
         private bool m_bCloud = false;
+        private bool m_bStarted = false;
         #endregion
 
         #region 滚动条
@@ -590,7 +591,7 @@ namespace selrovo.cn.BMSPro
                 {
                     if (buf_Result[0] == 235)
                     {
-                        if (buf_Result[4] == 255)
+                        if (toDo > 4 && buf_Result[4] == 255)
                         {
                             Is_SettingTime = true;
                             Time_Flag = 0;
@@ -675,7 +676,7 @@ namespace selrovo.cn.BMSPro
                 if (!(tag - falg > 100))
                     break;
             }
-            if (buf != null)
+            if (buf != null && buf.Length >= len)
             {
                 ReceviData(buf);
             }
@@ -793,7 +794,7 @@ namespace selrovo.cn.BMSPro
                             if (msg[1].Equals(""))
                                 break;
                             Intervening_Variable.sampling_resister = BitConverter.ToSingle(new byte[] { temp_rev[56], temp_rev[57], temp_rev[58], temp_rev[59] }, 0) + "";
-                            string a = BitConverter.ToSingle(new byte[] { temp_rev[109], temp_rev[111], temp_rev[112], temp_rev[113] }, 0) + "";
+                            string a = BitConverter.ToSingle(new byte[] { temp_rev[109], temp_rev[110], temp_rev[111], temp_rev[112] }, 0) + "";
                             float result = float.Parse(a) * 1000;
                             int c = (int)result;
                             Intervening_Variable.adc2_k = c + "";
@@ -3002,10 +3003,11 @@ namespace selrovo.cn.BMSPro
             {
                 try
                 {
+                    m_bStarted = false;
                     openCan();
                     init_can();
                     start_can();
-                    CanUtil.canopened = 1;
+                    CanUtil.canopened = m_bStarted ? 1 : 0;
                     Intervening_Variable.isMainGetData = true;
                     CanUtil.ReceviData = new CanHomeDelegate(ReceviData);
                     if (Intervening_Variable.IsChinese)
@@ -3590,6 +3592,7 @@ namespace selrovo.cn.BMSPro
                 MessageBox.Show("启动CAN失败", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
+            m_bStarted = true;
             UInt32 m_devtype = kDeviceType[set.DeviceTye].device_type;
             if ((m_devtype == 52 || m_devtype == 53 ||
               m_devtype == 48 || m_devtype == 49 ||
@@ -3654,6 +3657,7 @@ namespace selrovo.cn.BMSPro
                     {
                         if (ctl.HasChildren)
                         {
+                            resources.ApplyResources(ctl, ctl.Name);
                             ApplyResource(ctl);
                         }
                         else
