@@ -35,6 +35,7 @@ namespace lanvoTra
 
                 foreach (XmlNode xnl in xnlList)
                 {
+                    if (xnl.NodeType != XmlNodeType.Element) continue;
                     XmlElement xe = (XmlElement)xnl;
                     //得到Client下的其他子节点，此处即为Node节点
                     XmlNodeList ClientXnl = xe.ChildNodes;
@@ -62,6 +63,7 @@ namespace lanvoTra
                                 xnl1 = item.ChildNodes;
                                 foreach (XmlNode client in xnl1)
                                 {
+                                    if (client.NodeType != XmlNodeType.Element) continue;
                                     //加载变量数据
                                     OPCUAGroup cfg = new OPCUAGroup
                                     {
@@ -74,6 +76,7 @@ namespace lanvoTra
                                     //循环以获取变量列表信息
                                     foreach (XmlNode variable in client)
                                     {
+                                        if (variable.NodeType != XmlNodeType.Element) continue;
                                         AlarmEnitity alarm = new AlarmEnitity
                                         {
                                             AlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(variable, "AlarmEnable")),
