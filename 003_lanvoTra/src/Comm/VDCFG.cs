@@ -32,6 +32,7 @@ namespace lanvoTra
                 foreach (XmlNode node in rootNodes)  //node为XmlNode类型
                 {
                     XmlElement ele = node as XmlElement; //节点类型的转换，从XmlNode类型转到XmlElement类型
+                    if (ele == null) continue;
                     XmlNodeList elements = ele.ChildNodes; //子节点的子节点集
                     XmlNodeList nodeLists = ele.ChildNodes; //子节点的孙子节点集
 
@@ -54,6 +55,7 @@ namespace lanvoTra
                                 nodeLists = el.ChildNodes;
                                 foreach (XmlNode cod in nodeLists)
                                 {
+                                    if (cod.NodeType != XmlNodeType.Element) continue;
                                     VDGroup vg = new VDGroup
                                     {
                                         Name = XMLCFG.XMLAttributeGetValue(cod, "Name"),
@@ -62,6 +64,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode gvd in cod)
                                     {
+                                        if (gvd.NodeType != XmlNodeType.Element) continue;
                                         VDVariable vdVariable = new VDVariable
                                         {
 
