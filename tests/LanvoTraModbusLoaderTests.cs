@@ -65,7 +65,7 @@ namespace Tests
             ["ModbusASCIIOverUDP"] = new Dialect { Root = "nodes", Device = "modbusAsciiOverUdp", CodeAttr = "port", Code = "8000", Node = Udp, GroupList = "ModbusAsciiOverUDPGroupList", Sep = ".", Attr = Camel, Load = p => ModbusASCIIOverUDPCFG.LoadXmlFile(p) },
             ["ModbusTCPServer"] = new Dialect { Root = "ChannelList", Device = "Channel", CodeAttr = "Driver", Code = "10000", Node = new[] { "Name", "Description", "ServerURL", "Port", "IsActive" }, GroupList = "ServerGroupList", Group = new[] { "Name", "StoreArea", "Start", "Length" }, Var = new[] { "Name", "VarType", "VarAddress", "Scale" }, Load = p => ModbusTCPServerCFG.LoadXmlFile(p) },
             ["OPCUAServer"] = new Dialect { Root = "ChannelList", Device = "Channel", CodeAttr = "Driver", Code = "20000", Node = new[] { "Name", "Description", "ServerURL", "IsActive" }, GroupList = "ServerGroupList", Group = new[] { "Name" }, Var = new[] { "Name", "VarType", "Scale" }, Load = p => OPCUAServerCFG.LoadXmlFile(p) },
-            ["MQTTClient"] = new Dialect { Root = "Root", Device = "Node", CodeAttr = "Port", Code = "30000", Node = new[] { "Name", "Description", "ServerURL", "IsActive", "UserName", "Password", "PublishTopic", "PublishPeriod", "IsSubsribe" }, Load = p => MQTTClientCFG.LoadXmlFile(p) },
+            ["MQTTClient"] = new Dialect { Root = "Root", Device = "Node", CodeAttr = "NodeType", Code = "30000", Node = new[] { "Name", "Description", "ServerURL", "IsActive", "UserName", "Password", "PublishTopic", "PublishPeriod", "IsSubsribe" }, Load = p => MQTTClientCFG.LoadXmlFile(p) },
         };
 
         static string Expected(Dialect d, string key, string name) =>

@@ -32,7 +32,7 @@ namespace lanvoTra
                     {
                         if (childnode.Name == "Node")
                         {
-                            string nodeenable = XMLCFG.XMLAttributeGetValue(childnode, "Port");
+                            string nodeenable = XMLCFG.XMLAttributeGetValue(childnode, "NodeType");
                             if(30000.ToString() == nodeenable)
                             { 
                                 NodeMQTTClient client = new NodeMQTTClient()
