@@ -42,8 +42,8 @@ namespace lanvoTra.Node.NodeBase
         /// </summary>
         public virtual void LoadByXmlElement(XElement element)
         {
-            Name = element.Attribute("Name").Value;
-            Description = element.Attribute("Description").Value;
+            Name = (string)element.Attribute("Name");
+            Description = (string)element.Attribute("Description");
         }
 
         /// <summary>
