@@ -31,6 +31,7 @@ namespace lanvoTra
                 foreach (XmlNode root_Node in root_Nodes)
                 {
                     XmlElement ele11 = root_Node as XmlElement;
+                    if (ele11 == null) continue;
                     var DeviceGroupsList = ele11.ChildNodes;
                     __ParseKeyenceDeviceGroups(DeviceGroupsList);
                 }
@@ -72,6 +73,7 @@ namespace lanvoTra
                             var groupList = DeviceGroups.ChildNodes;
                             foreach (XmlNode group in groupList)
                             {
+                                if (group.NodeType != XmlNodeType.Element) continue;
                                 KeyenceSerialDeviceGroup dvrGroup = new KeyenceSerialDeviceGroup
                                 {
                                     IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(group, "IsActive")),
@@ -84,6 +86,7 @@ namespace lanvoTra
                                 };
                                 foreach (XmlNode variable in group)
                                 {
+                                    if (variable.NodeType != XmlNodeType.Element) continue;
                                     KeyenceSerialVariable   serialVariable = new KeyenceSerialVariable
                                     {
                                         Name = XMLCFG.XMLAttributeGetValue(variable, "Name"),
