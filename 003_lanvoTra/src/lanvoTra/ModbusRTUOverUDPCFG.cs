@@ -38,6 +38,7 @@ namespace lanvoTra
                 foreach (XmlNode xxx in nodeList)
                 {
                     XmlElement xe = xxx as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList sysnodeList = xe.ChildNodes;
                     XmlNodeList node_list = xe.ChildNodes;
                     //遍历子节点
