@@ -76,7 +76,7 @@ namespace lanvoTra.Node.Variable
         public override void LoadByXmlElement(XElement element)
         {
             base.LoadByXmlElement(element);
-            this.VarAddress = element.Attribute("varAddress").Value;
+            this.VarAddress = element.Attribute("varAddress")?.Value;
             this.Type = element.Attribute("type").Value;
             this.VarType = (ComplexDataType)Enum.Parse(typeof(ComplexDataType), element.Attribute("varType").Value, true);
             this.Scale = element.Attribute("scale").Value;
@@ -176,7 +176,7 @@ namespace lanvoTra.Node.Variable
         public override List<NodeClassRenderItem> GetNodeClassRenders()
         {
             List<NodeClassRenderItem> nodeClassRenderItemList = base.GetNodeClassRenders();
-            nodeClassRenderItemList.Add(new NodeClassRenderItem("变量地址", this.VarAddress.ToString()));
+            nodeClassRenderItemList.Add(new NodeClassRenderItem("变量地址", this.VarAddress?.ToString()));
             nodeClassRenderItemList.Add(new NodeClassRenderItem("变量类型", this.VarType.ToString()));
             nodeClassRenderItemList.Add(new NodeClassRenderItem("比例系数", this.Scale.ToString()));
             nodeClassRenderItemList.Add(new NodeClassRenderItem("偏移值", this.Offset.ToString()));
