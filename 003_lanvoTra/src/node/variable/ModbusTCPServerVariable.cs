@@ -118,9 +118,9 @@ namespace lanvoTra.Node.Variable
         {
             base.LoadByXmlElement(element);
             this.Type = element.Attribute("SwitchType").Value;
-            this.VarAddress = element.Attribute("VarAddress").Value;
+            this.VarAddress = element.Attribute("VarAddress")?.Value;
             this.VarType = element.Attribute("VarType").Value;
-            this.Scale = element.Attribute("Scale").Value;
+            this.Scale = element.Attribute("Scale")?.Value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
