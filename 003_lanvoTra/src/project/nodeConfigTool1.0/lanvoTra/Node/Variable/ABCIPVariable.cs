@@ -74,7 +74,7 @@ namespace lanvoTra.Node.Variable
         {
             base.LoadByXmlElement(element);
             this.Type = element.Attribute("Type").Value;
-            this.VarAddress = element.Attribute("VarAddress").Value;
+            this.VarAddress = element.Attribute("VarAddress")?.Value;
             this.VarType = (ComplexDataType)Enum.Parse(typeof(ComplexDataType), element.Attribute("VarType").Value, true);
             this.Scale = element.Attribute("Scale").Value;
             this.Offset = element.Attribute("Offset").Value;
