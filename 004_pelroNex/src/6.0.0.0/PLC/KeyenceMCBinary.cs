@@ -42,7 +42,7 @@ namespace pelroNex.PLC
             try
             {
                 address = address.ToUpper();
-                string name = new string(address.TakeWhile(char.IsLetter).ToArray());
+                string name = KeyenceNames.FirstOrDefault(n => address.StartsWith(n, StringComparison.Ordinal)) ?? "";
                 int index = Array.IndexOf(KeyenceNames, name);
                 bool relay = index > 2;
                 int number = index < 0 ? 0 : Convert.ToInt32(address.Substring(name.Length), relay ? 10 : McTypes[index].FromBase);
