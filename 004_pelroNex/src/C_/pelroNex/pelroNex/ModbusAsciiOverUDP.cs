@@ -237,7 +237,7 @@ namespace pelroNex
         {
             ByteArray by = new ByteArray();
             by.Add(new byte[] { (byte)iDevAdd, 0x06, (byte)(iAddress / 256), (byte)(iAddress % 256) });
-            by.Add(ByteArrayLib.GetByteArrayFromUShort(SetValue, DataFormat.ABCD));
+            by.Add(ByteArrayLib.GetByteArrayFromUShort(SetValue, this.DataFormat));
             by.Add(LRC(by.array, 0, 0));
             byte[] sendFrame = ByteArrayLib.GetAsciiBytesFromByteArray(by.array);
             sendFrame = ByteArrayLib.CombineThreeByteArray(new byte[] { 0x3A }, sendFrame, new byte[] { 0x0D, 0x0A });
@@ -393,16 +393,18 @@ namespace pelroNex
             try
             {
                 System.Net.IPEndPoint server = new IPEndPoint(IPAddress.Parse(IpAddress), Port);
-                Socket mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                mySocket.SendTo(SendByte, SendByte.Length, SocketFlags.None, server);//向服务器发送消息
+                using (Socket mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                {
+                    mySocket.SendTo(SendByte, SendByte.Length, SocketFlags.None, server);//向服务器发送消息
 
-                IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
-                EndPoint tmpRemote = (EndPoint)sender;
-                mySocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, ReceiveTimeOut);
-                byte[] recv = new byte[ReceiveBufferLength];
-                int length = mySocket.ReceiveFrom(recv, ref tmpRemote);
-                Response = recv.Take(length).ToArray();
-                return true;
+                    IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
+                    EndPoint tmpRemote = (EndPoint)sender;
+                    mySocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, ReceiveTimeOut);
+                    byte[] recv = new byte[ReceiveBufferLength];
+                    int length = mySocket.ReceiveFrom(recv, ref tmpRemote);
+                    Response = recv.Take(length).ToArray();
+                    return true;
+                }
             }
             catch (Exception)
             {
@@ -514,7 +516,7 @@ namespace pelroNex
                         ret.IsSuccess = this.PreSetMultiReg(devId, int.Parse(address), Convert.ToDouble(value));
                         break;
                     case DataType.String:
-                        byte[] temp2 = ByteArrayLib.GetByteArrayFromString(value, System.Text.Encoding.ASCII);
+                        byte[] temp2 = ByteArrayLib.GetByteArrayFromString(value.Length % 2 == 1 ? value + "\0" : value, System.Text.Encoding.ASCII);
                         ret.IsSuccess = this.PreSetMultiReg(devId, int.Parse(address.Substring(0, address.IndexOf('.'))), temp2);
                         break;
                     default:
