@@ -29,7 +29,7 @@ namespace pelroNex
             get { return dtrEnable; }
             set
             {
-                MyCom.DtrEnable = value;
+                if (MyCom != null) MyCom.DtrEnable = value;
                 dtrEnable = value;
             }
         }
@@ -41,7 +41,7 @@ namespace pelroNex
             get { return rtsEnable; }
             set
             {
-                MyCom.RtsEnable = value;
+                if (MyCom != null) MyCom.RtsEnable = value;
                 rtsEnable = value;
             }
         }
@@ -72,6 +72,11 @@ namespace pelroNex
 
         public bool Connect(int iBaudRate, string iPortName, int iDataBits, Parity iParity, StopBits iStopBits)
         {
+            if (MyCom != null && MyCom.IsOpen)
+            {
+                MyCom.Close();
+            }
+
             MyCom = new SerialPort(iPortName, iBaudRate, iParity, iDataBits, iStopBits);
             if (MyCom.IsOpen)
             {
@@ -80,6 +85,8 @@ namespace pelroNex
 
             MyCom.ReadTimeout = ReadTimeOut;
             MyCom.WriteTimeout = WriteTimeOut;
+            MyCom.DtrEnable = dtrEnable;
+            MyCom.RtsEnable = rtsEnable;
             try
             {
                 MyCom.Open();
@@ -100,6 +107,7 @@ namespace pelroNex
             string text = SendAndReceive(encoding.GetString(byteArray.array));
             if (text == null)
             {
+                MyCom.Close();
                 return false;
             }
 
@@ -157,7 +165,7 @@ namespace pelroNex
         {
             try
             {
-                value = Read(address) == "1";
+                value = (Read(address) ?? throw new InvalidOperationException()) == "1";
             }
             catch (Exception)
             {
@@ -185,7 +193,7 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToInt16(Read(address, LinkDataType.Short));
+                value = short.Parse(Read(address, LinkDataType.Short));
             }
             catch (Exception)
             {
@@ -199,7 +207,7 @@ namespace pelroNex
         {
             try
             {
-                value = GetShortArray(Read(address, count, LinkDataType.Short));
+                value = GetShortArray(Read(address, count, LinkDataType.Short)) ?? throw new FormatException();
             }
             catch (Exception)
             {
@@ -213,7 +221,7 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToUInt16(Read(address, LinkDataType.UShort));
+                value = ushort.Parse(Read(address, LinkDataType.UShort));
             }
             catch (Exception)
             {
@@ -241,7 +249,7 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToInt32(Read(address, LinkDataType.Int));
+                value = int.Parse(Read(address, LinkDataType.Int));
             }
             catch (Exception)
             {
@@ -269,7 +277,7 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToUInt32(Read(address, LinkDataType.UInt));
+                value = uint.Parse(Read(address, LinkDataType.UInt));
             }
             catch (Exception)
             {
@@ -972,16 +980,16 @@ namespace pelroNex
                         continue;
                     }
 
+                    if (memoryStream.Length > 0)
+                    {
+                        break;
+                    }
+
                     TimeSpan timeSpan = DateTime.Now - now;
                     if (timeSpan.TotalMilliseconds > (double)ReceiveTimeOut)
                     {
                         memoryStream.Dispose();
                         return null;
-                    }
-
-                    if (memoryStream.Length > 0)
-                    {
-                        break;
                     }
                 }
 
