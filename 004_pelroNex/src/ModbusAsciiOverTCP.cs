@@ -258,7 +258,7 @@ namespace pelroNex
             send.Add(new byte[] { (byte)iDevAdd });
             send.Add(new byte[] { 6 });
             send.Add(new byte[] { (byte)(iAddress / 256), (byte)(iAddress % 256) });
-            send.Add(SetValue.GetByteArrayFromUShort(Common.DataFormat.ABCD));
+            send.Add(SetValue.GetByteArrayFromUShort(DataFormat));
             send.Add(LRC(send.array));
 
             byte[] SendMsg = send.array.GetAsciiBytesFromByteArray();
@@ -475,7 +475,7 @@ namespace pelroNex
                     else
                     {
                         num++;
-                        if (num >= WaitTimes)
+                        if (num >= WaitTimes && ms.Length == 0)
                         {
                             return false;
                         }
@@ -603,7 +603,7 @@ namespace pelroNex
                         result.IsSuccess = PreSetMultiReg(devId, int.Parse(address), Convert.ToDouble(value));
                         break;
                     case Common.DataType.String:
-                        result.IsSuccess = PreSetMultiReg(devId, int.Parse(address.Substring(0, address.IndexOf('.'))), value.GetByteArrayFromString(System.Text.Encoding.ASCII));
+                        result.IsSuccess = PreSetMultiReg(devId, int.Parse(address.Substring(0, address.IndexOf('.'))), (value.Length % 2 == 1 ? value + "\0" : value).GetByteArrayFromString(System.Text.Encoding.ASCII));
                         break;
                     default:
                         result = MelrotroResult.CreateFailedResult();
