@@ -613,6 +613,10 @@ namespace pelroNex
                 length = value.Length;//记录原始的bool长度
                 value = MelsecHelper.TransBoolArrayToByteData(value);//重新计算真实的原始字节数据
             }
+            else if (value.Length % 2 == 1)
+            {
+                Array.Resize(ref value, value.Length + 1);//字单位补齐为整字
+            }
 
             byte[] _PLCCommand = new byte[21 + value.Length];
             _PLCCommand[0] = 0x50;// 副标题(固定)
@@ -728,8 +732,8 @@ namespace pelroNex
                     else
                     {
                         receiveCount += 1;  // 超时加1，达到WaitTimes则视为接收失败
-                        if (receiveCount >= WaitTimes) return null;
                         if (ms.Length > 0) break;
+                        if (receiveCount >= WaitTimes) return null;
                     }
                 }
                 byte[] result = ms.ToArray();
