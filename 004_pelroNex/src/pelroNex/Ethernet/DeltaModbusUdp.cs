@@ -305,7 +305,7 @@ namespace pelroNex
                     {
                         int bitindex = Convert.ToInt32(temp[1]); //得到bit的index索引值
                         ushort writebyte = UShortLib.SetbitValueFromUShort(outstrt, bitindex, value, DataFormat.ABCD);
-                        return this.Write(temp[0], writebyte);
+                        return this.Write(temp[0], ByteArrayLib.GetByteArrayFromUShortArray(new ushort[] { writebyte }, DataFormat.ABCD));
                     }
                     else
                     {
