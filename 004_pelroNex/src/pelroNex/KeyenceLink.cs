@@ -213,7 +213,12 @@ namespace pelroNex
         {
             try
             {
-                value = (Read(address, LinkDataType.None) == "1");
+                string text = Read(address, LinkDataType.None);
+                if (text == null)
+                {
+                    return false;
+                }
+                value = (text == "1");
             }
             catch (Exception ex)
             {
@@ -241,7 +246,12 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToInt16(Read(address, LinkDataType.Short));
+                string text = Read(address, LinkDataType.Short);
+                if (text == null)
+                {
+                    return false;
+                }
+                value = Convert.ToInt16(text);
             }
             catch (Exception ex)
             {
@@ -256,6 +266,10 @@ namespace pelroNex
             try
             {
                 value = GetShortArray(Read(address, count, LinkDataType.Short));
+                if (value == null)
+                {
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -269,7 +283,12 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToUInt16(Read(address, LinkDataType.UShort));
+                string text = Read(address, LinkDataType.UShort);
+                if (text == null)
+                {
+                    return false;
+                }
+                value = Convert.ToUInt16(text);
             }
             catch (Exception ex)
             {
@@ -297,7 +316,12 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToInt32(Read(address, LinkDataType.Int));
+                string text = Read(address, LinkDataType.Int);
+                if (text == null)
+                {
+                    return false;
+                }
+                value = Convert.ToInt32(text);
             }
             catch (Exception ex)
             {
@@ -325,7 +349,12 @@ namespace pelroNex
         {
             try
             {
-                value = Convert.ToUInt32(Read(address, LinkDataType.UInt));
+                string text = Read(address, LinkDataType.UInt);
+                if (text == null)
+                {
+                    return false;
+                }
+                value = Convert.ToUInt32(text);
             }
             catch (Exception ex)
             {
@@ -1038,13 +1067,13 @@ namespace pelroNex
                     else
                     {
                         idleCount++;
-                        if (idleCount >= this.WaitTimes)
-                        {
-                            return null;
-                        }
                         if (memoryStream.Length > 0)
                         {
                             break;
+                        }
+                        if (idleCount >= this.WaitTimes)
+                        {
+                            return null;
                         }
                     }
                 }
@@ -1083,13 +1112,13 @@ namespace pelroNex
                     else
                     {
                         idleCount++;
-                        if (idleCount >= this.WaitTimes)
-                        {
-                            return null;
-                        }
                         if (memoryStream.Length > 0)
                         {
                             break;
+                        }
+                        if (idleCount >= this.WaitTimes)
+                        {
+                            return null;
                         }
                     }
                 }
