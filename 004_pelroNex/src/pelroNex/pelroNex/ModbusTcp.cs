@@ -667,8 +667,8 @@ namespace pelroNex
                     else
                     {
                         ConnectionNumber++;
-                        if (ConnectionNumber >= WaitTimes) return false;
                         if (Reply.Length > 0) break;
+                        if (ConnectionNumber >= WaitTimes) return false;
                         continue;
                     }
                 }
@@ -746,7 +746,7 @@ namespace pelroNex
                         result.IsSuccess = PreSetMultiReg(int.Parse(address), Convert.ToDouble(value));
                         break;
                     case DataType.String:
-                        result.IsSuccess = PreSetMultiReg(int.Parse(address.Substring(0, address.IndexOf('.'))), value.GetByteArrayFromString(Encoding.ASCII));
+                        result.IsSuccess = PreSetMultiReg(int.Parse(address.Substring(0, address.IndexOf('.'))), (value.Length % 2 == 1 ? value + "\0" : value).GetByteArrayFromString(Encoding.ASCII));
 
                         break;
                     default:
