@@ -95,6 +95,11 @@ namespace Tests
             AssertRoundTrip(Changed(name, saved, alarm), saved);
         }
 
+        // a new object whose address, scale or description were never set: a missing attribute loads as null
+        [Theory]
+        [MemberData(nameof(Classes))]
+        public void SavesAndLoadsBackANewObject(string name) => AssertRoundTrip(New(name), Saved(name));
+
         static string[] Values(NodeClass o) => o.GetNodeClassRenders().Select(r => r.Value).ToArray();
 
         [Theory]
