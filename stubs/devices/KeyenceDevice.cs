@@ -75,7 +75,7 @@ namespace Devices
         bool Parse(string token, int count, out Area area, out int cell, out char sfx)
         {
             string[] p = token.ToUpperInvariant().Split('.');
-            string name = new string(p[0].TakeWhile(char.IsLetter).ToArray()), num = p[0].Substring(name.Length);
+            string name = areas.Keys.FirstOrDefault(k => p[0].StartsWith(k)) ?? "", num = p[0].Substring(name.Length);
             sfx = p.Length == 1 ? '\0' : p.Length == 2 && p[1].Length == 1 ? p[1][0] : '?';
             cell = -1;
             if (!areas.TryGetValue(name, out area) || num.Length == 0) return false;
