@@ -1,6 +1,8 @@
 using System;
 using System.IO.Ports;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using Devices;
 using pelroNex;
@@ -55,6 +57,7 @@ namespace Tests
             RoundTrip((a, v) => plc.Write(a, v), plc.Readbool, "CR1015", true, false);
             RoundTrip<short>(plc.Write, plc.Readshort, "DM100", -2);
             RoundTrip<short>(plc.Write, plc.Readshort, "W1A", short.MinValue);
+            RoundTrip<short>(plc.Write, plc.Readshort, "WA0", 7);
             RoundTrip<ushort>(plc.Write, plc.Readushort, "DM101", 65535);
             RoundTrip<int>(plc.Write, plc.Readint, "DM102", -100000);
             RoundTrip<uint>(plc.Write, plc.Readuint, "DM104", 4000000000);
@@ -128,6 +131,18 @@ namespace Tests
             Assert.False(link.GetPLCState());
             Assert.True(link.StartPLC());
             Assert.True(link.GetPLCState());
+        }
+
+        [Fact]
+        public void Link_read_without_a_reply_fails()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            var link = new KeyenceLink { WaitTimes = 5 };
+            Assert.True(link.Connect("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port));
+            short value = 0;
+            Assert.False(link.Readshort("DM100", ref value));
+            silent.Stop();
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Tests
             var plc = Open(protocol);
             var values = new[]
             {
-                (DataType.Short, "-1234"), (DataType.UShort, "65535"), (DataType.Int, "-100000"), (DataType.UInt, "4294967295"),
+                (DataType.Byte, "7"), (DataType.Short, "-1234"), (DataType.UShort, "65535"), (DataType.Int, "-100000"), (DataType.UInt, "4294967295"),
                 (DataType.Long, "-5000000000"), (DataType.ULong, "18446744073709551615"), (DataType.Float, "-2.25"), (DataType.Double, "1E+300"),
             };
             for (int i = 0; i < values.Length; i++)
@@ -74,6 +74,7 @@ namespace Tests
             short s = 0; ushort us = 0; int i = 0; uint ui = 0; long l = 0; ulong ul = 0; float f = 0; double d = 0;
             switch (type)
             {
+                case DataType.Byte:
                 case DataType.Short: return plc.Readshort(address, ref s) ? s.ToString() : null;
                 case DataType.UShort: return plc.Readushort(address, ref us) ? us.ToString() : null;
                 case DataType.Int: return plc.Readint(address, ref i) ? i.ToString() : null;

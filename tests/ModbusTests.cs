@@ -35,6 +35,7 @@ namespace Tests
         [InlineData(DataType.Float, "100", "-3.25", "-3.25")]
         [InlineData(DataType.Double, "100", "2.5E+100", "2.5E+100")]
         [InlineData(DataType.String, "100.0", "PLC1", "PLC1")]
+        [InlineData(DataType.String, "100.0", "PLC", "PLC\0")]
         public void Write_by_type_reads_back(DataType type, string address, string value, string expected)
         {
             int reg = int.Parse(address.Split('.')[0]);
