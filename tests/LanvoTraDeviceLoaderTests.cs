@@ -170,11 +170,11 @@ namespace Tests
             Type groupType = Member(nodeType, "DeviceGroupList").GetGenericArguments()[0];
             Type varType = Member(groupType, "varList").GetGenericArguments()[0];
             string[] device = d.Device.Split(' ', '=');
-            var groups = Enumerable.Range(0, 2).Select(g => Element("DeviceGroup", groupType, d.Group,
-                Variable(d, varType, g == 0, d.Tree && g == 0 ? new[] { Variable(d, varType, true) } : new XElement[0]),
+            var groups = Enumerable.Range(0, 2).Select(g => Element("DeviceGroup", groupType, d.Group, new XComment("c"),
+                Variable(d, varType, g == 0, d.Tree && g == 0 ? new object[] { new XComment("c"), Variable(d, varType, true) } : new XElement[0]),
                 Variable(d, varType, false)));
-            XElement node = Element(device[0], nodeType, d.Node, new XAttribute(device[1], device[2]), groups);
-            return new XDocument(new XElement(d.Root, new XElement("List", node, new XElement(device[0], new XAttribute(device[1], "0")))));
+            XElement node = Element(device[0], nodeType, d.Node, new XAttribute(device[1], device[2]), new XComment("c"), groups);
+            return new XDocument(new XElement(d.Root, new XComment("c"), new XElement("List", new XComment("c"), node, new XElement(device[0], new XAttribute(device[1], "0")))));
         }
 
         static void AssertCarried(object o, XElement e, string list)

@@ -95,15 +95,15 @@ namespace Tests
                     foreach (string g in new[] { "G1", "G2" })
                     {
                         XElement group = Element(d, "Group", d.Group, g);
-                        group.Add(Element(d, "Var", d.Var, "V1", alarm ? Alarm : null), Element(d, "Var", d.Var, "V2", alarm ? off : null));
-                        dev.Add(group);
+                        group.Add(new XComment("c"), Element(d, "Var", d.Var, "V1", alarm ? Alarm : null), Element(d, "Var", d.Var, "V2", alarm ? off : null));
+                        dev.Add(new XComment("c"), group);
                     }
                 return dev;
             }
             XElement first = Device(d.Code, "Dev1");
             if (corrupt != null) first.SetAttributeValue(d.Attr(corrupt), "x");
             string path = Path.GetTempFileName();
-            new XElement(d.Root, new XElement("Items", first, Device(d.Code == "1000" ? "2000" : "1000", "Dev2"))).Save(path);
+            new XElement(d.Root, new XComment("c"), new XElement("Items", new XComment("c"), first, Device(d.Code == "1000" ? "2000" : "1000", "Dev2"))).Save(path);
             return path;
         }
 
