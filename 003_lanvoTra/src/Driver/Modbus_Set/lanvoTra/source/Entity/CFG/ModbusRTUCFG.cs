@@ -22,6 +22,7 @@ namespace lanvoTra
                 XmlNodeList nl = root.ChildNodes;
                 foreach (XmlNode node in nl)
                 {
+                    if (node.NodeType != XmlNodeType.Element) continue;
                     XmlElement xe = (XmlElement)node;
                     XmlNodeList temp = xe.ChildNodes;
                     XmlNodeList fff = xe.ChildNodes;
@@ -51,6 +52,7 @@ namespace lanvoTra
                                 fff = nodetemp.ChildNodes;
                                 foreach (XmlNode grouptemp in fff)
                                 {
+                                    if (grouptemp.NodeType != XmlNodeType.Element) continue;
                                     ModbusRTUGroup modbusRTUGroup = new ModbusRTUGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(grouptemp, "IsActive")),
@@ -64,6 +66,7 @@ namespace lanvoTra
                                     };                                  
                                 foreach (XmlNode itemtemp in grouptemp)
                                 {
+                                    if (itemtemp.NodeType != XmlNodeType.Element) continue;
                                     ModbusRTUVariable modenModbusRTUVariable = new ModbusRTUVariable()
                                     {
                                         Name = XMLCFG.XMLAttributeGetValue(itemtemp, "Name"),
