@@ -21,6 +21,7 @@ namespace lanvoTra
                 XmlNodeList nl = root.ChildNodes;
                 foreach (XmlNode node in nl)
                 {
+                    if (node.NodeType != XmlNodeType.Element) continue;
                     XmlElement xe = (XmlElement)node;
                     XmlNodeList temp = xe.ChildNodes;
                     XmlNodeList fff = xe.ChildNodes;
@@ -46,6 +47,7 @@ namespace lanvoTra
                                 fff = nodetemp.ChildNodes;
                                 foreach (XmlNode grouptemp in fff)
                                 {
+                                    if (grouptemp.NodeType != XmlNodeType.Element) continue;
                                     ModbusTCPGroup modebusTCPGroup = new ModbusTCPGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(grouptemp, "IsActive")),
@@ -62,6 +64,7 @@ namespace lanvoTra
                                     };                                  
                                 foreach (XmlNode itemtemp in grouptemp)
                                 {
+                                    if (itemtemp.NodeType != XmlNodeType.Element) continue;
                                     ModbusTCPVariable modebusTCPVariable = new ModbusTCPVariable()
                                     {
                                         Name = XMLCFG.XMLAttributeGetValue(itemtemp, "Name"),
