@@ -23,6 +23,7 @@ namespace lanvoTra
                 foreach (XmlNode xn in rootnodeChilds)
                 {
                     XmlElement xe = xn as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList xelist = xe.ChildNodes;
                     XmlNodeList xnodelist = xe.ChildNodes;
 
@@ -50,6 +51,7 @@ namespace lanvoTra
                                 //遍历二级节点
                                 foreach (XmlNode xn2 in xnodelist)
                                 {
+                                    if (xn2.NodeType != XmlNodeType.Element) continue;
                                     lanvoTra.Node.Group.ModbusRTUOverTCPGroup gp = new Node.Group.ModbusRTUOverTCPGroup()
                                     {
                                         IsActive = Boolean.Parse(lanvoTra.XMLCFG.XMLAttributeGetValue(xn2, "IsActive")),
@@ -64,6 +66,7 @@ namespace lanvoTra
                                     //遍历点
                                     foreach (XmlNode xn3 in xn2)
                                     {
+                                        if (xn3.NodeType != XmlNodeType.Element) continue;
                                         var reg = new Node.Variable.ModbusRTUOverTCPVariable()
                                         {
                                             Name = lanvoTra.XMLCFG.XMLAttributeGetValue(xn3, "Name"),
