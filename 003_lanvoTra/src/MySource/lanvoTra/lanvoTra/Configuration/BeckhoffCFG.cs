@@ -25,6 +25,7 @@ namespace lanvoTra
                 foreach (XmlNode mapserver in opcslist)
                 {
                     XmlElement xe = mapserver as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList nodeList = xe.ChildNodes;
                     XmlNodeList groupNodeList = xe.ChildNodes;
                     foreach (XmlNode childnode in nodeList)
@@ -48,6 +49,7 @@ namespace lanvoTra
                                 groupNodeList = childnode.ChildNodes;
                                 foreach (XmlNode group in groupNodeList)
                                 {
+                                    if (group.NodeType != XmlNodeType.Element) continue;
                                     BeckhoffDeviceGroup Bkf_Device_Group = new BeckhoffDeviceGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(group, "IsActive")),
@@ -75,6 +77,7 @@ namespace lanvoTra
         {
             foreach (XmlNode tagGroup in group)
             {
+                if (tagGroup.NodeType != XmlNodeType.Element) continue;
                 BeckhoffVariable varinfo = new BeckhoffVariable()
                 {
                     Name = XMLCFG.XMLAttributeGetValue(tagGroup, "Name"),
@@ -141,6 +144,7 @@ namespace lanvoTra
         {
             foreach (XmlNode tagGroup in group.ChildNodes)
             {
+                if (tagGroup.NodeType != XmlNodeType.Element) continue;
                 BeckhoffVariable varinfo = new BeckhoffVariable()
                 {
                     Name = XMLCFG.XMLAttributeGetValue(tagGroup, "Name"),
