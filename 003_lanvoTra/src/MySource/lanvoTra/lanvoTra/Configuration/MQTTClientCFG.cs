@@ -26,6 +26,7 @@ namespace lanvoTra
                 foreach (XmlNode mapserver in opcslist)
                 {
                     XmlElement xe = mapserver as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList nodeList = xe.ChildNodes;
                     XmlNodeList groupNodeList = xe.ChildNodes;
                     foreach (XmlNode childnode in nodeList)
