@@ -25,6 +25,7 @@ namespace lanvoTra
                 foreach (XmlNode xn in aNode)
                 {
                     XmlElement xe = xn as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList childs = xe.ChildNodes;
                     XmlNodeList aChildren = xe.ChildNodes;
                     foreach (XmlNode a in childs)
@@ -52,6 +53,7 @@ namespace lanvoTra
                                 aChildren = a.ChildNodes;
                                 foreach (XmlNode groupNode in aChildren)
                                 {
+                                    if (groupNode.NodeType != XmlNodeType.Element) continue;
                                     SiemensDeviceGroup group = new SiemensDeviceGroup
                                     {
                                         IsActive = Boolean.Parse(XMLCFG.XMLAttributeGetValue(groupNode, StringTable.Get(158))),
@@ -64,6 +66,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode varNode in groupNode)
                                     {
+                                        if (varNode.NodeType != XmlNodeType.Element) continue;
                                         var device_var = new Node.Variable.SiemensVariable
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(varNode, StringTable.Get(68)),
