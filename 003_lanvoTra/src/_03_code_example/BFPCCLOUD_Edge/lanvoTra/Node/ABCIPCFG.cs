@@ -31,6 +31,7 @@ namespace lanvoTra
 
                 foreach (XmlNode xn in nodeList)
                 {
+                    if (xn.NodeType != XmlNodeType.Element) continue;
                     XmlElement xe = (XmlElement)xn as XmlElement;
 
                     XmlNodeList ls = xe.ChildNodes;
@@ -58,6 +59,7 @@ namespace lanvoTra
                                 //获取节点下的通讯组
                                 foreach (XmlNode xg in group)
                                 {
+                                    if (xg.NodeType != XmlNodeType.Element) continue;
                                     ABCIPDeviceGroup abciDeviceGroup = new ABCIPDeviceGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(xg, "IsActive")),
@@ -89,6 +91,7 @@ namespace lanvoTra
         {
             foreach (XmlNode xg in group)
             {
+                if (xg.NodeType != XmlNodeType.Element) continue;
                 AlarmEnitity enitity;
                 ABCIPVariable abCIPVariable = new ABCIPVariable()
                 {
@@ -160,6 +163,7 @@ namespace lanvoTra
         {
             foreach (XmlNode xg in group.ChildNodes)
             {
+                if (xg.NodeType != XmlNodeType.Element) continue;
                 AlarmEnitity enitity;
                 ABCIPVariable abCIPVariable2 = new ABCIPVariable()
                 {
