@@ -34,6 +34,7 @@ namespace lanvoTra
                 foreach (XmlNode zoneNode in xmlList)
                 {
                     XmlElement zoneStation = zoneNode as XmlElement;
+                    if (zoneStation == null) continue;
                     var ns = zoneStation.ChildNodes;
                     XmlNodeList nodes = zoneStation.ChildNodes;
                     foreach (XmlNode deviceNode in ns)
@@ -59,6 +60,7 @@ namespace lanvoTra
 
                                 foreach (XmlNode groupNode in nodes)
                                 {
+                                    if (groupNode.NodeType != XmlNodeType.Element) continue;
                                     DeltaEthernetDeviceGroup group = new DeltaEthernetDeviceGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(groupNode, "active")),
@@ -71,6 +73,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode varUserNode in groupNode)
                                     {
+                                        if (varUserNode.NodeType != XmlNodeType.Element) continue;
                                         DeltaEthernetVariable variable = new DeltaEthernetVariable()
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(varUserNode, "name"),
