@@ -35,6 +35,7 @@ namespace lanvoTra
                 foreach (XmlNode zoneNode in xmlList)
                 {
                     XmlElement zoneStation = zoneNode as XmlElement;
+                    if (zoneStation == null) continue;
                     XmlNodeList nodes = zoneStation.ChildNodes;
                     XmlNodeList ns = zoneStation.ChildNodes;
                     foreach (XmlNode deviceNode in ns)
@@ -64,6 +65,7 @@ namespace lanvoTra
 
                                 foreach (XmlNode groupNode in nodes)
                                 {
+                                    if (groupNode.NodeType != XmlNodeType.Element) continue;
                                     var group = new DeltaSerialDeviceGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(groupNode, "active")),
@@ -76,6 +78,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode varUserNode in groupNode)
                                     {
+                                        if (varUserNode.NodeType != XmlNodeType.Element) continue;
                                         DeltaSerialVariable variable = new DeltaSerialVariable()
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(varUserNode, "name"),
