@@ -35,6 +35,7 @@ namespace lanvoTra
                 foreach (XmlNode node in xnl)     
                 {
                     XmlElement xe = node as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList childxnl = xe.ChildNodes;  //ModDriver DeviceList
                     XmlNodeList nodelist1 = xe.ChildNodes;
                     foreach (XmlNode node1 in childxnl)
@@ -64,6 +65,7 @@ namespace lanvoTra
                                 nodelist1 = node1.ChildNodes;
                                 foreach (XmlNode node2 in nodelist1)
                                 {
+                                    if (node2.NodeType != XmlNodeType.Element) continue;
                                     MewtocolDeviceGroup mewdevicegroup;
                                     mewdevicegroup = new MewtocolDeviceGroup()
                                     {
@@ -77,6 +79,7 @@ namespace lanvoTra
                                     #region // 载入DeviceGroup下的Varible
                                     foreach (XmlNode node3 in node2)
                                     {
+                                        if (node3.NodeType != XmlNodeType.Element) continue;
                                         MewtocolVariable mewvar;
                                         mewvar = new MewtocolVariable()
                                         {
