@@ -31,6 +31,7 @@ namespace lanvoTra
                 foreach (XmlNode root_Node in root_Nodes)
                 {
                     XmlElement ele11 = root_Node as XmlElement;
+                    if (ele11 == null) continue;
                     var DeviceGroupsList = ele11.ChildNodes;
                     __ParseModbusASCIIDeviceGroups(DeviceGroupsList);
                 }
@@ -75,6 +76,7 @@ namespace lanvoTra
                             var groupList = DeviceGroups.ChildNodes;
                             foreach (XmlNode group in groupList)
                             {
+                                if (group.NodeType != XmlNodeType.Element) continue;
                                 ModbusASCIIGroup dvrGroup = new ModbusASCIIGroup
                                 {
                                     IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(group, "IsActive")),
@@ -88,6 +90,7 @@ namespace lanvoTra
                                 };
                                 foreach (XmlNode variable in group)
                                 {
+                                    if (variable.NodeType != XmlNodeType.Element) continue;
                                     ModbusASCIIVariable    modbusASCIIVariable = new ModbusASCIIVariable
                                     {
                                         Name = XMLCFG.XMLAttributeGetValue(variable, "Name"),
