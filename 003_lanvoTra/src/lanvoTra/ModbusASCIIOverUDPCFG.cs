@@ -38,6 +38,7 @@ namespace lanvoTra
                 foreach (XmlNode xxx in nodeList)
                 {
                     XmlElement xe = xxx as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList sysnodeList = xe.ChildNodes;
                     XmlNodeList node_list = xe.ChildNodes;
                     //遍历子节点
@@ -69,6 +70,7 @@ namespace lanvoTra
                                 //二级子节点遍历
                                 foreach (XmlNode nodexxx in node_list)
                                 {
+                                    if (nodexxx.NodeType != XmlNodeType.Element) continue;
                                     //实例化组
                                     ModbusASCIIOverUDPGroup GROUP = new ModbusASCIIOverUDPGroup()
                                     {
@@ -83,6 +85,7 @@ namespace lanvoTra
                                     //遍历tag
                                     foreach (XmlNode node in nodexxx)
                                     {
+                                        if (node.NodeType != XmlNodeType.Element) continue;
                                         //实例化一个变量class
                                         ModbusASCIIOverUDPVariable MV = new ModbusASCIIOverUDPVariable()
                                         {
