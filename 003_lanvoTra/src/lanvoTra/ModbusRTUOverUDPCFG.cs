@@ -70,6 +70,7 @@ namespace lanvoTra
                                 //二级子节点遍历
                                 foreach (XmlNode nodexxx in node_list)
                                 {
+                                    if (nodexxx.NodeType != XmlNodeType.Element) continue;
                                     //实例化组
                                     ModbusRTUOverUDPGroup GROUP = new ModbusRTUOverUDPGroup()
                                     {
@@ -84,6 +85,7 @@ namespace lanvoTra
                                     //遍历tag
                                     foreach (XmlNode node in nodexxx)
                                     {
+                                        if (node.NodeType != XmlNodeType.Element) continue;
                                         //实例化一个变量class
                                         ModbusRTUOverUDPVariable MV = new ModbusRTUOverUDPVariable()
                                         {
