@@ -35,6 +35,7 @@ namespace lanvoTra
                 foreach (XmlNode xmlNode in xmlRootList)
                 {
                     XmlElement itemNode = xmlNode as XmlElement;
+                    if (itemNode == null) continue;
                     XmlNodeList channelNodeList = itemNode.ChildNodes;//通道列表
                     XmlNodeList deviceNodeList = itemNode.ChildNodes;//设备列表
                     foreach (XmlNode channelNode in channelNodeList)
@@ -64,6 +65,7 @@ namespace lanvoTra
                                 deviceNodeList = channelNode.ChildNodes;
                                 foreach (XmlNode deviceNode in deviceNodeList)
                                 {
+                                    if (deviceNode.NodeType != XmlNodeType.Element) continue;
                                     //新建数据组
                                     ModbusTCPServerGroup dataDeynodeGroup = new ModbusTCPServerGroup()
                                     {
@@ -74,6 +76,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode varNode in deviceNode)
                                     {
+                                        if (varNode.NodeType != XmlNodeType.Element) continue;
                                         //新建数据节点
                                         ModbusTCPServerVariable dataDeyVariable = new ModbusTCPServerVariable()
                                         {
