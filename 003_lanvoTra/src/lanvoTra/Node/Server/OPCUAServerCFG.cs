@@ -34,6 +34,7 @@ namespace lanvoTra
                 foreach (XmlNode xmlNode in xmlRootList)
                 {
                     XmlElement itemNode = xmlNode as XmlElement;
+                    if (itemNode == null) continue;
                     XmlNodeList channelNodeList = itemNode.ChildNodes;//通道列表
                     XmlNodeList deviceNodeList = itemNode.ChildNodes;//设备列表
                     foreach (XmlNode channelNode in channelNodeList)
@@ -61,6 +62,7 @@ namespace lanvoTra
                                 deviceNodeList = channelNode.ChildNodes;
                                 foreach (XmlNode deviceNode in deviceNodeList)
                                 {
+                                    if (deviceNode.NodeType != XmlNodeType.Element) continue;
                                     //新建数据组
                                     OPCUAServerGroup dataDeynodeGroup = new OPCUAServerGroup()
                                     {
@@ -68,6 +70,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode varNode in deviceNode)
                                     {
+                                        if (varNode.NodeType != XmlNodeType.Element) continue;
                                         //新建数据节点
                                         OPCUAServerVariable dataDeyVariable = new OPCUAServerVariable()
                                         {
