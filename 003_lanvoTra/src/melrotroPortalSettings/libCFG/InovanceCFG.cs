@@ -27,6 +27,7 @@ namespace lanvoTra
                 foreach (XmlNode node in list)
                     {
                     XmlElement element = node as XmlElement;
+                    if (element == null) continue;
                     XmlNodeList childNodeList = element.ChildNodes;
                     XmlNodeList deviceNodeList = element.ChildNodes;
                     foreach (XmlNode xn in childNodeList)
@@ -57,6 +58,7 @@ namespace lanvoTra
                                 //InovanceDeviceGroup 
                                 foreach (XmlNode deviceNode in deviceNodeList)
                                     {
+                                    if (deviceNode.NodeType != XmlNodeType.Element) continue;
                                     #region 解析设备的具体信息
                                     InovanceDeviceGroup InovanceDeviceGroup = new InovanceDeviceGroup();
                                     InovanceDeviceGroup.IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(deviceNode, CFGCommon.IsActiveAttributeName));
@@ -71,6 +73,7 @@ namespace lanvoTra
                                     //去得到具体变量
                                     foreach (XmlNode varNode in deviceNode)
                                         {
+                                        if (varNode.NodeType != XmlNodeType.Element) continue;
                                         #region 解析变量的具体信息
                                         InovanceVariable InovanceVar = new InovanceVariable();
                                         InovanceVar.Name = XMLCFG.XMLAttributeGetValue(varNode, CFGCommon.NodeNameAttributeName);
