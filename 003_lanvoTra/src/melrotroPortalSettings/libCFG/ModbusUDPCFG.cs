@@ -26,6 +26,7 @@ namespace lanvoTra
                 foreach (XmlNode node in list)
                     {
                     XmlElement element = node as XmlElement;
+                    if (element == null) continue;
                     XmlNodeList childNodeList = element.ChildNodes;
                     XmlNodeList deviceNodeList = element.ChildNodes;
                     foreach (XmlNode xn in childNodeList)
@@ -50,6 +51,7 @@ namespace lanvoTra
                                 //ModbusUDPGroup 
                                 foreach (XmlNode deviceNode in deviceNodeList)
                                     {
+                                    if (deviceNode.NodeType != XmlNodeType.Element) continue;
                                     #region 解析设备的具体信息
                                     ModbusUDPGroup ModbusUDPGroup = new ModbusUDPGroup();
                                     ModbusUDPGroup.IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(deviceNode, CFGCommon.IsActiveAttributeName));
@@ -65,6 +67,7 @@ namespace lanvoTra
                                     //去得到具体变量
                                     foreach (XmlNode varNode in deviceNode)
                                         {
+                                        if (varNode.NodeType != XmlNodeType.Element) continue;
                                         #region 解析变量的具体信息
                                         ModbusUDPVariable modbusTcpVar = new ModbusUDPVariable();
                                         modbusTcpVar.Name = XMLCFG.XMLAttributeGetValue(varNode, CFGCommon.NodeNameAttributeName);
