@@ -22,6 +22,7 @@ namespace lanvoTra {
                 XmlNodeList nodes = ndDeviceList.ChildNodes;
                 foreach (var item in nodes) {
                     XmlElement ele = item as XmlElement;
+                    if (ele == null) continue;
                     XmlNodeList nodesDevice1 = ele.ChildNodes;
                     XmlNodeList nodesDevice2 = ele.ChildNodes;
                     foreach (XmlNode xnDevice in nodesDevice1) {
@@ -42,6 +43,7 @@ namespace lanvoTra {
                                 };
                                 nodesDevice2 = xnDevice.ChildNodes;
                                 foreach (XmlNode dr in nodesDevice2) {
+                                    if (dr.NodeType != XmlNodeType.Element) continue;
                                     MelsecDeviceGroup gp = new MelsecDeviceGroup() {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(dr, "Enable")),
                                         Name = XMLCFG.XMLAttributeGetValue(dr, "Name"),
@@ -51,6 +53,7 @@ namespace lanvoTra {
                                         Length = int.Parse(XMLCFG.XMLAttributeGetValue(dr, "Length")),
                                     };
                                     foreach (XmlNode tag in dr) {
+                                        if (tag.NodeType != XmlNodeType.Element) continue;
                                         MelsecVariable var = new MelsecVariable() {
                                             Name = XMLCFG.XMLAttributeGetValue(tag, "Name"),
                                             Description = XMLCFG.XMLAttributeGetValue(tag, "Description"),
