@@ -22,6 +22,7 @@ namespace lanvoTra {
                 XmlNodeList nodes = ndDeviceList.ChildNodes;
                 foreach (var item in nodes) {
                     XmlElement ele = item as XmlElement;
+                    if (ele == null) continue;
                     XmlNodeList nodesDevice1 = ele.ChildNodes;
                     XmlNodeList nodesDevice2 = ele.ChildNodes;
                     foreach (XmlNode xnDevice in nodesDevice1) {
@@ -45,6 +46,7 @@ namespace lanvoTra {
                                 };
                                 nodesDevice2 = xnDevice.ChildNodes;
                                 foreach (XmlNode dr in nodesDevice2) {
+                                    if (dr.NodeType != XmlNodeType.Element) continue;
                                     OmronDeviceGroup log = new OmronDeviceGroup() {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(dr, "Enable")),
                                         Name = XMLCFG.XMLAttributeGetValue(dr, "Name"),
@@ -54,6 +56,7 @@ namespace lanvoTra {
                                         Length = int.Parse(XMLCFG.XMLAttributeGetValue(dr, "Length")),
                                     };
                                     foreach (XmlNode tag in dr) {
+                                        if (tag.NodeType != XmlNodeType.Element) continue;
                                         OmronVariable var = new OmronVariable() {
                                             Name = XMLCFG.XMLAttributeGetValue(tag, "Name"),
                                             Description = XMLCFG.XMLAttributeGetValue(tag, "Description"),
