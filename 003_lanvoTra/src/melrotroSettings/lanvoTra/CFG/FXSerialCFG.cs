@@ -33,6 +33,7 @@ namespace lanvoTra
                 foreach (System.Xml.XmlNode node in xNodeList)
                 {
                     xElem1 = node as System.Xml.XmlElement;
+                    if (xElem1 == null) continue;
                     System.Xml.XmlNodeList nodePlclist = xElem1.ChildNodes;
                     System.Xml.XmlNodeList deviceNodelist = xElem1.ChildNodes;
                     // 进入Plclist
@@ -65,6 +66,7 @@ namespace lanvoTra
                                 deviceNodelist = nodePlc.ChildNodes;
                                 foreach (System.Xml.XmlNode nodeGroup in deviceNodelist)
                                 {
+                                    if (nodeGroup.NodeType != System.Xml.XmlNodeType.Element) continue;
                                     FXSerialDeviceGroup group = new FXSerialDeviceGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeGroup, "IsActive")),
@@ -77,6 +79,7 @@ namespace lanvoTra
 
                                     foreach (System.Xml.XmlNode nodeVariable in nodeGroup)
                                     {
+                                        if (nodeVariable.NodeType != System.Xml.XmlNodeType.Element) continue;
                                         FXSerialVariable var = new FXSerialVariable()
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(nodeVariable, "Name"),
