@@ -32,6 +32,7 @@ namespace lanvoTra
                 foreach (System.Xml.XmlNode node in xNodeList)
                 {
                     xElem1 = node as System.Xml.XmlElement;
+                    if (xElem1 == null) continue;
                     System.Xml.XmlNodeList nodePlclist = xElem1.ChildNodes;
                     System.Xml.XmlNodeList deviceNodelist = xElem1.ChildNodes;
                     // 进入Plclist
@@ -61,6 +62,7 @@ namespace lanvoTra
                                 deviceNodelist = nodePlc.ChildNodes;
                                 foreach (System.Xml.XmlNode nodeGroup in deviceNodelist)
                                 {
+                                    if (nodeGroup.NodeType != System.Xml.XmlNodeType.Element) continue;
                                     KeyenceDeviceGroup group = new KeyenceDeviceGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(nodeGroup, "IsActive")),
@@ -73,6 +75,7 @@ namespace lanvoTra
 
                                     foreach (System.Xml.XmlNode nodeVariable in nodeGroup)
                                     {
+                                        if (nodeVariable.NodeType != System.Xml.XmlNodeType.Element) continue;
                                         KeyenceVariable var = new KeyenceVariable()
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(nodeVariable, "Name"),
