@@ -29,6 +29,7 @@ namespace lanvoTra
                 foreach (XmlNode node in children)
                 {
                     XmlElement elem = node as XmlElement;
+                    if (elem == null) continue;
                     XmlNodeList Elemchildren = elem.ChildNodes;
                     XmlNodeList Elemchildren2 = elem.ChildNodes;
                     foreach (XmlNode tNode in Elemchildren)
@@ -57,6 +58,7 @@ namespace lanvoTra
                                 Elemchildren2 = tNode.ChildNodes;
                                 foreach (XmlNode dNode in Elemchildren2)
                                 {
+                                    if (dNode.NodeType != XmlNodeType.Element) continue;
                                     Node.Group.SiemensPPIDeviceGroup tempdg = new Node.Group.SiemensPPIDeviceGroup
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(dNode, "IsActive")),
@@ -68,6 +70,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode variable in dNode)
                                     {
+                                        if (variable.NodeType != XmlNodeType.Element) continue;
                                         Node.Variable.SiemensPPIVariable varItem = new Node.Variable.SiemensPPIVariable
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(variable, "Name"),
