@@ -37,6 +37,7 @@ namespace lanvoTra
                 {
                     //将子标签转换为元素
                     XmlElement elment = node as XmlElement;
+                    if (elment == null) continue;
                     //获取标签中的所有子节点
                     XmlNodeList secondXmlList = elment.ChildNodes;
                     XmlNodeList thirdXmlList = elment.ChildNodes;
@@ -66,6 +67,7 @@ namespace lanvoTra
 
                                 foreach (XmlNode groupNode in thirdXmlList)
                                 {
+                                    if (groupNode.NodeType != XmlNodeType.Element) continue;
                                     OmronCIPDeviceGroup gp = new OmronCIPDeviceGroup
                                     {
                                         //获取组的通讯状态(心跳)属性
@@ -103,6 +105,7 @@ namespace lanvoTra
             //单独标签的变量赋值
             foreach (XmlNode idxNode in group)
             {
+                if (idxNode.NodeType != XmlNodeType.Element) continue;
                 OmronCIPVariable variable = new OmronCIPVariable
                 {
                     Name = XMLCFG.XMLAttributeGetValue(idxNode, "DEVVARNAME"),
@@ -182,6 +185,7 @@ namespace lanvoTra
             //也就是数组的数据段
             foreach (XmlNode idxNode in group.ChildNodes)
             {
+                if (idxNode.NodeType != XmlNodeType.Element) continue;
 
                 OmronCIPVariable variable = new OmronCIPVariable
                 {
