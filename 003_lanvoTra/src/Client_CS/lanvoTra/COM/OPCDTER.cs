@@ -32,6 +32,7 @@ namespace lanvoTra
 
                 foreach (XmlNode xnl in xnlList)
                 {
+                    if (xnl.NodeType != XmlNodeType.Element) continue;
                     XmlElement xe = (XmlElement)xnl;
                     //得到Client下的其他子节点，此处即为Node节点
                     XmlNodeList ClientXnl = xe.ChildNodes;
@@ -60,6 +61,7 @@ namespace lanvoTra
                                 xnl1 = item.ChildNodes;
                                 foreach (XmlNode client in xnl1)
                                 {
+                                    if (client.NodeType != XmlNodeType.Element) continue;
                                     //加载变量数据
                                     OPCDAGroup cfg = new OPCDAGroup
                                     {
@@ -71,6 +73,7 @@ namespace lanvoTra
                                     //循环以获取变量列表信息
                                     foreach (XmlNode variable in client)
                                     {
+                                        if (variable.NodeType != XmlNodeType.Element) continue;
                                         AlarmEnitity alarm = new AlarmEnitity
                                         {
                                             AlarmEnable = bool.Parse(XMLCFG.XMLAttributeGetValue(variable, "AlarmEnable")),
