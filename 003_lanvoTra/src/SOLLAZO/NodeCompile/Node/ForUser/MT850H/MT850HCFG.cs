@@ -27,6 +27,7 @@ namespace lanvoTra
                 foreach (XmlNode xn in nodeXmlList)
                 {
                     XmlElement xe = xn as XmlElement;
+                    if (xe == null) continue;
                     XmlNodeList childNodeList0 = xe.ChildNodes;
                     XmlNodeList childNodeList = xe.ChildNodes;
                     foreach (XmlNode childNode in childNodeList0)
@@ -52,6 +53,7 @@ namespace lanvoTra
                                 childNodeList = childNode.ChildNodes;
                                 foreach (XmlNode xn1 in childNodeList)
                                 {
+                                    if (xn1.NodeType != XmlNodeType.Element) continue;
                                     MT850HGroup group = new MT850HGroup()
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(xn1, "IsActive")),
@@ -61,6 +63,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode xn2 in xn1)
                                     {
+                                        if (xn2.NodeType != XmlNodeType.Element) continue;
                                         MT850HVariable item = new MT850HVariable()
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(xn2, "Name"),
