@@ -29,6 +29,7 @@ namespace lanvoTra
                 foreach (XmlNode node in children)
                 {
                     XmlElement elem = node as XmlElement;
+                    if (elem == null) continue;
                     XmlNodeList Elemchildren = elem.ChildNodes;
                     XmlNodeList Elemchildren2 = elem.ChildNodes;
                     foreach (XmlNode tNode in Elemchildren)
@@ -53,6 +54,7 @@ namespace lanvoTra
                                 Elemchildren2 = tNode.ChildNodes;
                                 foreach (XmlNode dNode in Elemchildren2)
                                 {
+                                    if (dNode.NodeType != XmlNodeType.Element) continue;
                                     Node.Group.AIBUSGroup tempdg = new Node.Group.AIBUSGroup
                                     {
                                         IsActive = bool.Parse(XMLCFG.XMLAttributeGetValue(dNode, "IsActive")),
@@ -63,6 +65,7 @@ namespace lanvoTra
                                     };
                                     foreach (XmlNode variable in dNode)
                                     {
+                                        if (variable.NodeType != XmlNodeType.Element) continue;
                                         Node.Variable.AIBUSVariable varItem = new Node.Variable.AIBUSVariable
                                         {
                                             Name = XMLCFG.XMLAttributeGetValue(variable, "Name"),
