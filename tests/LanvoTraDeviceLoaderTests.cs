@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The PLC device loaders (issue 11). Each test writes a file in the loader's dialect: a device of the
+    // The PLC device loaders. Each test writes a file in the loader's dialect: a device of the
     // loader's type code with two groups of two variables, the first with alarm, archive and set-limit enabled
     // (the tree dialects nest one more, enabled too, in it), and a device of another code. Every attribute gets
     // a value of its own, and each loaded object is checked against the attributes of its element.
