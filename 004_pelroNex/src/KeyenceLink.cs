@@ -198,8 +198,7 @@ namespace pelroNex
             if (shortArray != null)
             {
                 ByteArray byteArray = new ByteArray();
-                short[] array3 = shortArray;
-                foreach (short value in array3)
+                foreach (short value in shortArray)
                 {
                     byteArray.Add(BitConverter.GetBytes(value));
                 }
@@ -640,8 +639,7 @@ namespace pelroNex
         public bool Write(string address, short[] values)
         {
             List<string> list = new List<string>();
-            short[] array = values;
-            foreach (short num in array)
+            foreach (short num in values)
             {
                 list.Add(num.ToString());
             }
@@ -658,8 +656,7 @@ namespace pelroNex
         public bool Write(string address, ushort[] values)
         {
             List<string> list = new List<string>();
-            ushort[] array = values;
-            foreach (int num in array)
+            foreach (int num in values)
             {
                 list.Add(num.ToString());
             }
@@ -676,8 +673,7 @@ namespace pelroNex
         public bool Write(string address, int[] values)
         {
             List<string> list = new List<string>();
-            int[] array = values;
-            foreach (int num in array)
+            foreach (int num in values)
             {
                 list.Add(num.ToString());
             }
@@ -694,8 +690,7 @@ namespace pelroNex
         public bool Write(string address, uint[] values)
         {
             List<string> list = new List<string>();
-            uint[] array = values;
-            foreach (uint num in array)
+            foreach (uint num in values)
             {
                 list.Add(num.ToString());
             }
@@ -931,8 +926,7 @@ namespace pelroNex
             if (val.Contains(' '))
             {
                 string[] array = Regex.Split(val, "\\s+", RegexOptions.IgnoreCase);
-                string[] array2 = array;
-                foreach (string text in array2)
+                foreach (string text in array)
                 {
                     if (text.Length > 0)
                     {
@@ -956,8 +950,7 @@ namespace pelroNex
                 if (val.Contains(' '))
                 {
                     string[] array = Regex.Split(val, "\\s+", RegexOptions.IgnoreCase);
-                    string[] array2 = array;
-                    foreach (string text in array2)
+                    foreach (string text in array)
                     {
                         if (text.Length > 0)
                         {
@@ -984,8 +977,7 @@ namespace pelroNex
             if (val.Contains(' '))
             {
                 string[] array = Regex.Split(val, "\\s+", RegexOptions.IgnoreCase);
-                string[] array2 = array;
-                foreach (string text in array2)
+                foreach (string text in array)
                 {
                     if (text.Length > 0)
                     {
@@ -1007,8 +999,7 @@ namespace pelroNex
             if (val.Contains(' '))
             {
                 string[] array = Regex.Split(val, "\\s+", RegexOptions.IgnoreCase);
-                string[] array2 = array;
-                foreach (string text in array2)
+                foreach (string text in array)
                 {
                     if (text.Length > 0)
                     {
@@ -1030,8 +1021,7 @@ namespace pelroNex
             if (val.Contains(' '))
             {
                 string[] array = Regex.Split(val, "\\s+", RegexOptions.IgnoreCase);
-                string[] array2 = array;
-                foreach (string text in array2)
+                foreach (string text in array)
                 {
                     if (text.Length > 0)
                     {

@@ -557,8 +557,7 @@ namespace pelroNex
         public bool Write(string address, short[] values)
         {
             List<string> list = new List<string>();
-            short[] array = values;
-            foreach (short num in array)
+            foreach (short num in values)
             {
                 list.Add(num.ToString());
             }
@@ -574,8 +573,7 @@ namespace pelroNex
         public bool Write(string address, ushort[] values)
         {
             List<string> list = new List<string>();
-            ushort[] array = values;
-            foreach (ushort num in array)
+            foreach (ushort num in values)
             {
                 list.Add(num.ToString());
             }
@@ -591,8 +589,7 @@ namespace pelroNex
         public bool Write(string address, int[] values)
         {
             List<string> list = new List<string>();
-            int[] array = values;
-            foreach (int num in array)
+            foreach (int num in values)
             {
                 list.Add(num.ToString());
             }
@@ -608,8 +605,7 @@ namespace pelroNex
         public bool Write(string address, uint[] values)
         {
             List<string> list = new List<string>();
-            uint[] array = values;
-            foreach (uint num in array)
+            foreach (uint num in values)
             {
                 list.Add(num.ToString());
             }
