@@ -41,7 +41,7 @@ namespace lanvoTra
                         if (xl.Name == "ABCIP")
                         {
                             string type = XMLCFG.XMLAttributeGetValue(xl, "Protocol");
-                            if (type == 170.ToString())
+                            if (type == MelrotroNodeType.ru_AB.ToString())
                             {
                                 NodeABCIP nodeABCIP = new NodeABCIP()
                                 {

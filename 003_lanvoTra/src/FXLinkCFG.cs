@@ -49,7 +49,7 @@ namespace lanvoTra
                             //节点类型
                             string channelDriver = XMLCFG.XMLAttributeGetValue(channelNode, "Driver");
                             //如果是三菱FXLink下位机
-                            if (channelDriver == 80.ToString())
+                            if (channelDriver == MelrotroNodeType.ru_FXlink.ToString())
                             {
                                 //新建下位机
                                 NodeFXLink dataNode = new NodeFXLink()

@@ -35,7 +35,7 @@ namespace lanvoTra
                         if (childNode.Name == "Node")
                         {
                             string DriverName = XMLCFG.XMLAttributeGetValue(childNode, "NodeType");
-                            if (DriverName == 100.ToString())
+                            if (DriverName == MelrotroNodeType.ru_XC.ToString())
                             {
                                 NodeXinjeXC node = new NodeXinjeXC()
                                 {
