@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(43, 8, "三级放电高温|二级短路")] // both texts of 0x08
+        [InlineData(43, 8, "三级放电高温")]
         [InlineData(11, 0x10, "一级热失控")]
         [InlineData(11, 0x11, "二级热失控")]
         [InlineData(13, 3, "放电过流1短路")]

@@ -1867,7 +1867,7 @@ namespace selrovo.cn.BMSPro
                             }
 
 
-                            if ((WarningStatus4) == 0x08)
+                            if ((WarningStatus4) == 0x09)
                             {
                                 msg[0] = "  " + (++msgIndex);
                                 if (Intervening_Variable.IsChinese)
