@@ -871,7 +871,7 @@ namespace pelroNex
             {
                 return false;
             }
-            return text.Substring(0, 2) == "OK";
+            return text.Substring(0, 1) == "1";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

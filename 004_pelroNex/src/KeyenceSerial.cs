@@ -780,7 +780,7 @@ namespace pelroNex
                 return false;
             }
 
-            return text.Substring(0, 2) == "OK";
+            return text.Substring(0, 1) == "1";
         }
 
         public string GetDataType(LinkDataType dataType)

@@ -2,7 +2,7 @@
 // B, VB: hex), data devices (DM, EM, FM, ZF, TM, CM, VM; W: hex) and the RUN/PROGRAM mode, and answers the ASCII
 // commands CR[nn]/CQ, RD/RDS and WR/WRS (.U default, .S, .D unsigned 32-bit, .L signed 32-bit, .H; low word first),
 // ST/RS/STS/RSS, R1/R0/?M and the serial R/P/?K, each ended by CR and answered with CR LF ("OK", values, "E0" for a
-// bad device or value, "E1" for a bad command), over TCP on 127.0.0.1 or a pty. ?M/?K answer "OK" in RUN, "0" in
+// bad device or value, "E1" for a bad command), over TCP on 127.0.0.1 or a pty. ?M/?K answer the mode: "1" in RUN, "0" in
 // PROGRAM. WR of a value that is no number stores it as ASCII text, two characters a word, low byte first.
 using System;
 using System.Collections.Generic;
@@ -58,7 +58,7 @@ namespace Devices
                     case "CQ": Connected = false; return "CF";
                     case "R1": case "R": Running = true; return "OK";
                     case "R0": case "P": Running = false; return "OK";
-                    case "?M": case "?K": return Running ? "OK" : "0";
+                    case "?M": case "?K": return Running ? "1" : "0";
                     case "RD_": return t.Length == 2 ? Read(t[1], 1) : "E1";
                     case "RDS_": return t.Length == 3 && int.TryParse(t[2], out n) ? Read(t[1], n) : "E1";
                     case "WR_": return Write(t[1], 1, t.Skip(2).ToArray());
