@@ -105,6 +105,7 @@ namespace Tests
             new object[] { "Y0", "Y17", DataType.Bool, "True", "0" },
             new object[] { "T1", "T255", DataType.Bool, "1", "false" },
             new object[] { "M5", "M4095", DataType.Bool, "true", "0" },
+            new object[] { "M1600", "C64", DataType.Bool, "1", "False" }, // M1536 and up are a block of their own
             new object[] { "C2", "C199", DataType.Bool, "1", "False" },
             new object[] { "D500.3", "TR60.15", DataType.Bool, "1", "false" },
             new object[] { "D100", "D5000", DataType.Short, "-1234", "32767" },

@@ -32,6 +32,7 @@ namespace pelroNex
             S = 0,
             T = 1536,
             M = 2048,
+            M2 = 45056,
             C = 3584,
             Y = 1280,
 
@@ -598,7 +599,7 @@ namespace pelroNex
                             result.Message = "起始地址为:" + 4095;
                             return result;
                         }
-                        result.Content1 = ((int)OutCoilOffset.M + addressstart);
+                        result.Content1 = addressstart < 1536 ? ((int)OutCoilOffset.M + addressstart) : ((int)OutCoilOffset.M2 - 1536 + addressstart);
                         result.Content2 = 0;
                     }
                     else
