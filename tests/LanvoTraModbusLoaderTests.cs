@@ -60,9 +60,9 @@ namespace Tests
             ["ModbusASCII"] = new Dialect { Root = "DeviceGroups", Device = "DeviceGroups", CodeAttr = "Location", Code = "3000", Node = Serial, GroupList = "ModbusASCIIGroupList", Sep = "|", Load = p => ModbusASCIICFG.LoadXmlFile(p) },
             ["ModbusUDP"] = new Dialect { Root = "File", Device = "Node", CodeAttr = "NodeType", Code = "4000", Node = Udp, GroupList = "ModbusUDPGroupList", Sep = ".", Load = p => ModbusUDPCFG.LoadXmlFile(p) },
             ["ModbusRTUOverTCP"] = new Dialect { Root = "KEPServerLanvoTraSheet", Device = "ModbusRTUOverTCP", CodeAttr = "DriverID", Code = "5000", Node = Tcp, GroupList = "ModbusRtuOverTCPGroupList", Sep = ".", Attr = n => n == "ServerURL" ? "IPAddress" : n, Load = p => ModbusRTUOverTCPCFG.LoadXmlFile(p) },
-            ["ModbusRTUOverUDP"] = new Dialect { Root = "nodes", Device = "modbusRtuOverUdp", CodeAttr = "port", Code = "6000", Node = Udp, GroupList = "ModbusRTUOverUDPGroupList", Sep = ".", Attr = Camel, Load = p => ModbusRTUOverUDPCFG.LoadXmlFile(p) },
+            ["ModbusRTUOverUDP"] = new Dialect { Root = "nodes", Device = "modbusRtuOverUdp", Node = Udp, GroupList = "ModbusRTUOverUDPGroupList", Sep = ".", Attr = Camel, Load = p => ModbusRTUOverUDPCFG.LoadXmlFile(p) },
             ["ModbusASCIIOverTCP"] = new Dialect { Root = "KEPServerLanvoTraSheet", Device = "ModbusASCIIOverTCP", CodeAttr = "DriverID", Code = "7000", Node = Tcp, GroupList = "ModbusAsciiOverTCPGroupList", Sep = ".", Attr = n => n == "ServerURL" ? "IPAddress" : n, Load = p => ModbusASCIIOverTCPCFG.LoadXmlFile(p) },
-            ["ModbusASCIIOverUDP"] = new Dialect { Root = "nodes", Device = "modbusAsciiOverUdp", CodeAttr = "port", Code = "8000", Node = Udp, GroupList = "ModbusAsciiOverUDPGroupList", Sep = ".", Attr = Camel, Load = p => ModbusASCIIOverUDPCFG.LoadXmlFile(p) },
+            ["ModbusASCIIOverUDP"] = new Dialect { Root = "nodes", Device = "modbusAsciiOverUdp", Node = Udp, GroupList = "ModbusAsciiOverUDPGroupList", Sep = ".", Attr = Camel, Load = p => ModbusASCIIOverUDPCFG.LoadXmlFile(p) },
             ["ModbusTCPServer"] = new Dialect { Root = "ChannelList", Device = "Channel", CodeAttr = "Driver", Code = "10000", Node = new[] { "Name", "Description", "ServerURL", "Port", "IsActive" }, GroupList = "ServerGroupList", Group = new[] { "Name", "StoreArea", "Start", "Length" }, Var = new[] { "Name", "VarType", "VarAddress", "Scale" }, Load = p => ModbusTCPServerCFG.LoadXmlFile(p) },
             ["OPCUAServer"] = new Dialect { Root = "ChannelList", Device = "Channel", CodeAttr = "Driver", Code = "20000", Node = new[] { "Name", "Description", "ServerURL", "IsActive" }, GroupList = "ServerGroupList", Group = new[] { "Name" }, Var = new[] { "Name", "VarType", "Scale" }, Load = p => OPCUAServerCFG.LoadXmlFile(p) },
             ["MQTTClient"] = new Dialect { Root = "Root", Device = "Node", CodeAttr = "NodeType", Code = "30000", Node = new[] { "Name", "Description", "ServerURL", "IsActive", "UserName", "Password", "PublishTopic", "PublishPeriod", "IsSubsribe" }, Load = p => MQTTClientCFG.LoadXmlFile(p) },
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Two devices (the second of another type code), each with groups G1, G2 holding V1 (alarm, archive and
+        /// Two devices (the second of another type code, where the dialect has one), each with groups G1, G2 holding V1 (alarm, archive and
         /// set-limit enabled) and V2 (all disabled); the alarm attributes only where the dialect has them.
         /// </summary>
         static string Write(Dialect d, string corrupt = null)
@@ -90,7 +90,7 @@ namespace Tests
             XElement Device(string code, string name)
             {
                 XElement dev = Element(d, d.Device, d.Node, name);
-                dev.SetAttributeValue(d.CodeAttr, code);
+                if (d.CodeAttr != null) dev.SetAttributeValue(d.CodeAttr, code);
                 if (d.GroupList != null)
                     foreach (string g in new[] { "G1", "G2" })
                     {
@@ -126,7 +126,9 @@ namespace Tests
         public void LoaderReadsItsDevicesGroupsAndVariables(string loader)
         {
             Dialect d = Dialects[loader];
-            object node = Assert.Single(d.Load(Write(d)).Cast<object>());
+            var nodes = d.Load(Write(d)).Cast<object>().ToList();
+            Assert.Equal(d.CodeAttr == null ? 2 : 1, nodes.Count); // the element name alone marks the UDP dialects
+            object node = nodes[0];
             CarriedOver(d, node, d.Node, "Dev1");
             if (d.GroupList == null) return;
 

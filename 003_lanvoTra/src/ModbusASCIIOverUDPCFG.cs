@@ -48,9 +48,6 @@ namespace lanvoTra
                         //判断是否Modbus_ASCIIOverUDP节点
                         if (sysnode.Name == "modbusAsciiOverUdp")//All child nodes belongs to Modbus_ASCIIOverUDP
                         {
-                            //提取port是否为ModbusASCIIOverUDP协议
-                             string myport= XMLCFG.XMLAttributeGetValue(sysnode, "port");
-                            if (myport==8000.ToString())
                             {
                                 NodeModbusASCIIOverUDP nmr = new NodeModbusASCIIOverUDP()
                                 {

@@ -48,9 +48,6 @@ namespace lanvoTra
                         //判断是否Modbus_RTUOverUDP节点
                         if (sysnode.Name == "modbusRtuOverUdp")//All child nodes belongs to Modbus_RTUOverUDP
                         {
-                            //提取port是否为ModbusRTUOverUDP协议
-                            string myport = XMLCFG.XMLAttributeGetValue(sysnode, "port");
-                            if (myport == 6000.ToString())
                             {
                                 NodeModbusRTUOverUDP nmr = new NodeModbusRTUOverUDP()
                                 {
